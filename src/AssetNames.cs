@@ -1,0 +1,32 @@
+/// <summary>
+/// Names passed to resource creation. Each value must match the asset path exactly.
+/// </summary>
+class AssetNames {
+    public const string 	        EMPTY_OBJECT	            ="empty_object";
+    public const string 	        WHITE	                    ="white";
+    public const string 	        SPIKE	                    ="spike";
+    public const string 	        ENEMY	                    ="enemy";
+    public const string 	        COIN	                    ="coin";
+    public const string 	        CLOCK_BONUS	                ="clock_bonus";
+    public const string 	        STAR	                    ="star";
+    public const string 	        HAND	                    ="hand_tutorial";
+    public const string 	        GIFT_BOX	                ="gift_box";
+    public const string 	        SHINING	                    ="shining";
+    public const string 	        COIN_MENU	                ="coin_menu";
+    public const string 	        PLUS_LABEL	                ="plus_label";
+    public const string 	        CIRCLE	                    ="circle";
+    public const string 	        RAY	                        ="ray";
+    /// <summary>
+    /// BlinkEffect passes this same string as a literal, so changing it here alone does not affect
+    /// that effect.
+    /// </summary>
+    public const string 	        COIN_BLINK	                ="blink_coin";
+    /// <summary>
+    /// Values containing a slash are paths into a messages subfolder.
+    /// </summary>
+    public const string 	        LINE_GIFT	                ="messages/line_gift";
+    public const string 	        LINE_GIFT_TIMER	            ="messages/line_gift_timer";
+    public const string 	        LINE_TOGO	                ="messages/line_togo";
+    public const string 	        LINE_UNLOCK_HERO	        ="messages/line_unlock_hero";
+    public const string 	        LINE_REWARDED_VIDEO	        ="messages/line_rewarded_video";
+}

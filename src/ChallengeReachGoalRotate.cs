@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Reach the goal height while the figures rotate.
+/// </summary>
+public class ChallengeReachGoalRotate : ChallengeBase
+{
+	float goalHeight;
+
+	public ChallengeReachGoalRotate(float goal)
+	{
+		goalHeight = goal;
+		descriptionText = DNStringManager.GetInstance().GetString("CHALLENGE_REACH_GOAL").Replace("%", PlayState.HeightToScore(goal).ToString());
+		descriptionText += "\n" + DNStringManager.GetInstance().GetString("CHALLENGE_CONDITION_ROTATION");
+	}
+
+	/// <summary>
+	/// Only goalReached completes this challenge, and nothing here ever fails it.
+	/// </summary>
+	public override ChallengeResult ReportAction(ChallengeAction action, int data)
+	{
+		if (action == ChallengeAction.goalReached)
+			return ChallengeResult.completed;
+
+		return ChallengeResult.none;
+	}
+
+	public override void OnRun(PlayState play_state)
+	{
+		play_state.SetGoalHeight (goalHeight);
+		play_state.SetRotatingFigures ();
+	}
+}

@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Reach the goal height with super rebound.
+/// </summary>
+public class ChallengeReachGoalSuperRebound : ChallengeBase
+{
+	float goalHeight;
+
+	public ChallengeReachGoalSuperRebound(float goal)
+	{
+		goalHeight = goal;
+		descriptionText = DNStringManager.GetInstance().GetString("CHALLENGE_REACH_GOAL").Replace("%", PlayState.HeightToScore(goal).ToString());
+		descriptionText += "\n" + DNStringManager.GetInstance().GetString("CHALLENGE_CONDITION_SUPER_REBOUND");
+	}
+
+	/// <summary>
+	/// Only goalReached completes this challenge, and nothing here ever fails it.
+	/// </summary>
+	public override ChallengeResult ReportAction(ChallengeAction action, int data)
+	{
+		if (action == ChallengeAction.goalReached)
+			return ChallengeResult.completed;
+
+		return ChallengeResult.none;
+	}
+
+	public override void OnRun(PlayState play_state)
+	{
+		play_state.SetGoalHeight (goalHeight);
+		play_state.SetSuperRebound ();
+	}
+}

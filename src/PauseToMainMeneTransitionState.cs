@@ -1,0 +1,39 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// Fades in, then rebuilds play state with the main menu over it.
+/// </summary>
+public class PauseToMainMeneTransitionState : DNGameState
+{ 
+
+    public PauseToMainMeneTransitionState()
+    {
+    
+    } 
+    
+    public override void Init()
+    {
+        SpriteRenderer shade = DNUtils.CreateSprite("white");
+        shade.transform.localScale = new Vector3(1000 / shade.bounds.size.x, Constants.SCREEN_HEIGHT / shade.bounds.size.y);
+        if(GameData.GetInstance().IsNightMode())
+        {
+            shade.color = new Color(Constants.NIGHT_COLOR.r, Constants.NIGHT_COLOR.g, Constants.NIGHT_COLOR.b, 0f);
+        }
+        else
+        {
+            shade.color = new Color(1f, 1f, 1f, 0f);
+        }
+        shade.DOFade(1f, 0.25f).OnComplete(OnEndShow);
+        DNUtils.InitZ(shade.transform);
+    }
+
+    private void OnEndShow()
+    {
+        // Play state is replaced first so the menu pushed next sits above a fresh game.
+        DNStateManager.GetInstance().ChangeState("prefabs/states/playstate");
+        DNStateManager.GetInstance().PushState("prefabs/states/mainmenustate");
+        // Pushed last so the fade-out covers the menu too.
+        DNStateManager.GetInstance().PushState<ShadeOutState>();
+    }
+}

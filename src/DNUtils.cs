@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Static helpers for prefabs, sprites, geometry, colours, notifications and haptics.
 /// </summary>
-public class DNUtils
+public static class DNUtils
 {
     static DateTime lastHapticTime = DateTime.Now;
 
@@ -167,7 +167,7 @@ public class DNUtils
     /// Reads 0xRRGGBB and ignores the top byte. Dividing by 256 caps a channel at 255/256, so
     /// 0xFF8000 gives (0.996, 0.5, 0).
     /// </summary>
-    public static Color ToUnityColor(uint color)
+    public static Color ToUnityColor(this uint color)
     {
         float r, g, b;
 

@@ -6,7 +6,6 @@ using GameAnalyticsSDK.Events;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using VoodooSauce;
 using Random = UnityEngine.Random;
 
 
@@ -146,14 +145,14 @@ public class MainMenuState : DNGameState
         {
             // The cross promo is placed a quarter of H_DIFF plus 50 above centre.
             crossPromo.transform.localPosition = new Vector3(0, Constants.H_DIFF / 4 + 50);
-            VoodooSauce.VoodooSauce.ShowCrossPromo(OnSuccessShowCrossPromo, OnFailShowCrossPromo);
+            VoodooSauce.ShowCrossPromo(OnSuccessShowCrossPromo, OnFailShowCrossPromo);
         }
 
         bestScoreCrown.SetActive(true);
         bestScoreText.SetActive(true);
     }
 
-    private void OnSuccessShowCrossPromo(VoodooSauce.AssetModel hz)
+    private void OnSuccessShowCrossPromo(AssetModel hz)
     {
     }
 
@@ -310,7 +309,7 @@ public class MainMenuState : DNGameState
         // The run starts 0.6 s after the hide tweens begin.
         AddGameObject(new DNTimer(RunGame, 0.6f));
         StatisticsManager.GetInstance().Report("run endless game");
-        GA_Progression.NewEvent(GAProgressionStatus.Start, "game_in_endless_mode");
+        GA_Progression.NewEvent(GameAnalyticsSDK.GAProgressionStatus.Start, "game_in_endless_mode");
 
         return false;
     }
@@ -445,7 +444,7 @@ public class MainMenuState : DNGameState
         base.Cleanup();
         // The cross promo is hidden whenever this state is cleaned up, including when no promo was
         // requested.
-        VoodooSauce.VoodooSauce.HideCrossPromo();
+        VoodooSauce.HideCrossPromo();
     }
 
     private void UpdateUpgradesTimer()

@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
-using VoodooSauce;
 
 /// <summary>
 /// Options overlay. Tapping anywhere outside its buttons closes it.
@@ -27,7 +26,7 @@ public class OptionsState : DNGameState
         buttonVibration.SetHandler(OnVibrationTouch);
         buttonSound.SetHandler(OnSoundTouch);
 
-        if (VoodooSauce.VoodooSauce.IsPremium())
+        if (VoodooSauce.IsPremium())
         {
             buttonNoAds.gameObject.SetActive(false);
         }
@@ -44,7 +43,7 @@ public class OptionsState : DNGameState
         base.UpdateLogic(dt);
         // Checked every frame so restore is hidden as soon as premium is granted while this screen
         // is open.
-        if (VoodooSauce.VoodooSauce.IsPremium())
+        if (VoodooSauce.IsPremium())
         {
             buttonIAP.gameObject.SetActive(false);
         }        
@@ -67,9 +66,9 @@ public class OptionsState : DNGameState
         // failed restore leaves the screen as it is.
         try
         {
-            if (!VoodooSauce.VoodooSauce.IsPremium())
+            if (!VoodooSauce.IsPremium())
             {
-                VoodooSauce.VoodooSauce.RestorePurchases();
+                VoodooSauce.RestorePurchases();
             }
         }
         catch (Exception)
@@ -81,7 +80,7 @@ public class OptionsState : DNGameState
     {
         if (MyPurchaseDelegate.IsInitiliazed())
         {
-            VoodooSauce.VoodooSauce.Purchase("com.garlarix.perfecttower.removeads");
+            VoodooSauce.Purchase("com.garlarix.perfecttower.removeads");
         }
     }
 

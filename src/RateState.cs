@@ -20,7 +20,7 @@ public class RateState : DNGameState
 
     void OnYesTouch()
     {
-        Application.OpenURL("https://play.google.com/store/apps/details?id=com.garmezastudio.perfecttower");        
+        Application.OpenURL(Constants.ANDROID_RATE_URL);
         // The rate click is recorded after the store page is opened, and then the prompt closes
         // the same way as No.
         GameData.GetInstance().OnRateClick();

@@ -7,7 +7,8 @@ public enum ChallengeType
 	normal,
 	longestGames,
 	doubleTap,
-	punchess
+	punchess,
+	special
 }
 
 public class SelectChallengeState : DNSwipableGameState
@@ -112,7 +113,7 @@ public class SelectChallengeState : DNSwipableGameState
 				{
 					ChallengeButton button = DNUtils.CreateResource("challenge_button").GetComponent<ChallengeButton>();
 					
-					button.SetNumber(id);
+					button.SetNumber(id, false);
 					
 					button.transform.SetParent(balls.transform);
 					button.transform.localPosition = new Vector3(X,Y,0);
@@ -126,7 +127,7 @@ public class SelectChallengeState : DNSwipableGameState
 					
 					AddGuiObject(button);
 					
-					button.SetCompletedStatus(GameData.GetInstance().IsChallengeCompleted (id));
+					button.SetCompletedStatus(GameData.GetInstance().IsChallengeCompleted (id, challengeType));
 					
 					allButtons.Add(button);
 					

@@ -91,7 +91,7 @@ public class SelectCharacterState : DNSwipableGameState
 					button.transform.SetParent(balls.transform);
 					button.transform.localPosition = new Vector3(X,Y,0);
 
-					button.SetNumber(id);
+					button.SetNumber(id, false);
 			
 					int idCopy = id;
 					button.SetHandler( () => {OnCharacterTouch(idCopy, false);} );

@@ -1,0 +1,20 @@
+/// <summary>
+/// Upgrade: the boat.
+/// </summary>
+public class UpgradeBoat1 : IUpgrade
+{
+	public void Apply()
+	{
+		PlayState.GetInstance().SpawnBoat1();
+	}
+
+	public void ShowApplyAnimation()
+	{
+		PlayState.GetInstance().ShowBoatUpgrade1();
+	}
+
+	public void OnChangeNightMode(bool night)
+	{
+		PlayState.GetInstance().UpdateBoat1();
+	}
+}

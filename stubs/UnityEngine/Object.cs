@@ -85,11 +85,12 @@ namespace UnityEngine
         {
             this.name = name;
             inScene = scene;
-            AddComponentInternal(typeof(Transform), false);
+            transformComponent = (Transform)AddComponentInternal(typeof(Transform), false);
             if (scene) EngineLoop.roots.Add(this);
         }
 
-        public Transform transform => (Transform)components[0];
+        readonly Transform transformComponent;
+        public Transform transform => transformComponent;
         public GameObject gameObject => this;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         bool ActiveSelfValue => activeSelf;

@@ -1,0 +1,24 @@
+using System;
+
+namespace Player
+{
+    public static class Program
+    {
+        /// <summary>
+        /// dotnet run --project player [SAVE_FOLDER]; the save folder may also come from GAME_SAVE_DIR.
+        /// Reads one command a line until the end of input or until the game quits.
+        /// </summary>
+        public static int Main(string[] args)
+        {
+            string save = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SAVE_DIR") ?? "save";
+            var session = new Session(save, Console.Out);
+            string line;
+            while (!session.Quit && (line = Console.ReadLine()) != null)
+            {
+                Console.WriteLine("> " + line);
+                session.Execute(line);
+            }
+            return 0;
+        }
+    }
+}

@@ -331,6 +331,7 @@ public class PlayState : DNGameState
         buttonBoosters.RunShowWithAlphaAnim();
 
 
+        buttonPause.gameObject.SetActive(true);
         buttonPause.GetComponent<SpriteRenderer>().DOFade(1, 0.25f).SetEase(Ease.OutCubic);
         resultFlag.DOFade(1, 0.3f).SetEase(Ease.OutCubic);
 		nextFigureFrame.DOFade(1, 0.3f).SetEase(Ease.OutCubic);

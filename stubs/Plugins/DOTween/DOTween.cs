@@ -53,7 +53,7 @@ namespace DG.Tweening
             }
             float t = duration > 0 ? Mathf.Clamp01(local / duration) : 1f;
             Apply(Eases.Evaluate(ease, back ? 1f - t : t));
-            onUpdate?.Invoke();
+            Safely(onUpdate);
             return done;
         }
 
@@ -72,7 +72,14 @@ namespace DG.Tweening
         internal void Finish()
         {
             killed = true;
-            onComplete?.Invoke();
+            Safely(onComplete);
+        }
+
+        /// <summary>As DOTween's safe mode: a callback's exception is logged and the other tweens go on.</summary>
+        static void Safely(TweenCallback callback)
+        {
+            try { callback?.Invoke(); }
+            catch (Exception e) { Debug.LogException(e); }
         }
 
         internal void Complete()

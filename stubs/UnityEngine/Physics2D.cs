@@ -104,6 +104,7 @@ namespace UnityEngine
         public static float maxTranslationSpeed = 100f, maxLinearCorrection = 0.2f;
         const int SubSteps = 4;
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+        static HashSet<(Collider2D, Collider2D)> inside = new HashSet<(Collider2D, Collider2D)>();
 
         static Physics2D() { EngineLoop.physicsStep = Step; }
 
@@ -112,6 +113,7 @@ namespace UnityEngine
             gravity = new Vector2(0, -9.81f);
             maxLinearCorrection = 0.2f;
             touching.Clear();
+            inside.Clear();
             EngineLoop.physicsStep = Step;
         }
 
@@ -137,6 +139,26 @@ namespace UnityEngine
                 }
             }
             FindContacts(colliders);
+            FindTriggers(bodies);
+        }
+
+        /// <summary>OnTriggerEnter2D, to both sides, when a dynamic body's collider first overlaps a trigger.</summary>
+        static void FindTriggers(List<Rigidbody2D> bodies)
+        {
+            var triggers = Object.FindAll<Collider2D>().Where(c => c && c.isActiveAndEnabled && c.isTrigger).ToList();
+            var now = new HashSet<(Collider2D, Collider2D)>();
+            foreach (var body in bodies)
+                foreach (var mine in body.GetComponentsInChildren<Collider2D>().Where(Solid))
+                    foreach (var trigger in triggers)
+                    {
+                        Bounds a = mine.bounds, b = trigger.bounds;
+                        if (a.max.x < b.min.x || b.max.x < a.min.x || a.max.y < b.min.y || b.max.y < a.min.y) continue;
+                        now.Add((mine, trigger));
+                        if (inside.Contains((mine, trigger))) continue;
+                        foreach (var c in body.GetComponentsInChildren<MonoBehaviour>()) if (c.isActiveAndEnabled) EngineLoop.Send(c, "OnTriggerEnter2D", trigger);
+                        foreach (var c in trigger.GetComponents<MonoBehaviour>()) if (c.isActiveAndEnabled) EngineLoop.Send(c, "OnTriggerEnter2D", mine);
+                    }
+            inside = now;
         }
 
         static float Bounciness(Collider2D c) => (c.sharedMaterial ?? c.attachedRigidbody?.sharedMaterial)?.bounciness ?? 0f;

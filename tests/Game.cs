@@ -28,10 +28,16 @@ namespace Tests
 
         public readonly string SaveFolder;
 
-        public Game(string saveFolder = null, Action<Game> beforeStart = null)
+        /// <param name="start">false: only the engine is set up with the save folder, the game is not started.</param>
+        public Game(string saveFolder = null, bool start = true)
         {
             SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-            beforeStart?.Invoke(this);
+            if (!start)
+            {
+                Directory.CreateDirectory(SaveFolder);
+                Type("UnityEngine.Application").GetProperty("persistentDataPath").SetValue(null, SaveFolder);
+                return;
+            }
             var type = Type("Player.Session");
             session = Activator.CreateInstance(type, SaveFolder, output);
             execute = type.GetMethod("Execute");
@@ -53,6 +59,45 @@ namespace Tests
             Type(type).GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
 
         public dynamic Data => Static("GameData", "GetInstance");
+
+        /// <summary>A field of a game object, private ones too.</summary>
+        public static dynamic Field(object target, string name)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var field = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (field != null) return field.GetValue(target);
+            }
+            throw new ArgumentException("no field " + name);
+        }
+
+        /// <summary>A save folder whose progress was set up by a run that ended with a save.</summary>
+        public static string Saved(Action<Game> prepare)
+        {
+            using var game = new Game();
+            prepare(game);
+            game.Data.Save();
+            return game.SaveFolder;
+        }
+
+        /// <summary>
+        /// A save folder after one finished game, a challenge played and today's daily reward taken,
+        /// so the next start shows the whole menu and nothing over it.
+        /// </summary>
+        public static string AfterFirstGame(Action<Game> prepare = null) => Saved(game =>
+        {
+            game.Data.OnEndGame(10);
+            game.Data.OnPlayChallenge();
+            game.Data.OnGetDailyReward();
+            prepare?.Invoke(game);
+        });
+
+        /// <summary>Starts a run from the main menu: a tap, and the menu's hide animation.</summary>
+        public void StartRun() => Do("tap 0 0", "wait 1");
+
+        /// <summary>Takes the shape in hand at x 0, releases it at x and waits for it to settle.</summary>
+        public string Drop(float x = 0, float wait = 2.5f) =>
+            Do("press 0 0", "move " + x / 2 + " 0", "move " + x + " 0", "release " + x + " 0", "wait " + wait);
 
         /// <summary>Types the commands, one a line, and returns what the player printed.</summary>
         public string Do(params string[] commands)

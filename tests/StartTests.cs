@@ -16,8 +16,9 @@ namespace Tests
                 game.Data.CompleteChallenge(4, false, (dynamic)System.Enum.Parse(game.Type("ChallengeType"), "normal"));
                 game.Data.Save();
             }
-            using (var again = new Game(folder))
+            using (var again = new Game(folder, start: false))
             {
+                again.Data.Load();
                 Assert.Equal(120, (int)again.Data.GetCoins());
                 Assert.Equal(35, (int)again.Data.GetBestScore());
                 Assert.True((bool)again.Data.IsChallengeCompleted(4, (dynamic)System.Enum.Parse(again.Type("ChallengeType"), "normal")));

@@ -16,7 +16,14 @@ namespace Player
             while (!session.Quit && (line = Console.ReadLine()) != null)
             {
                 Console.WriteLine("> " + line);
-                session.Execute(line);
+                try
+                {
+                    session.Execute(line);
+                }
+                catch (ArgumentException e)
+                {
+                    Console.WriteLine("error: " + e.Message);
+                }
             }
             return 0;
         }

@@ -115,6 +115,13 @@ namespace Tests
             return "";
         }
 
+        /// <summary>The errors and exceptions the engine logged in this run.</summary>
+        public System.Collections.Generic.List<string> Errors =>
+            (System.Collections.Generic.List<string>)Type("UnityEngine.Debug").GetField("errors").GetValue(null);
+
+        /// <summary>A scene object by name, or null.</summary>
+        public dynamic Find(string name) => Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { name });
+
         public void Dispose() => context.Unload();
     }
 }

@@ -36,8 +36,8 @@ namespace Player
             if (words.Length == 0 || words[0].StartsWith("#")) return;
             switch (words[0])
             {
-                case "tap" when words.Length == 2:
-                    Tap(Centre(words[1]));
+                case "tap" when !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out _):
+                    Tap(Centre(words[1], words.Length > 2 ? int.Parse(words[2]) : 1));
                     break;
                 case "tap":
                     Tap(Point(words));
@@ -77,7 +77,7 @@ namespace Player
                     PrintScreen();
                     break;
                 default:
-                    output.WriteLine("commands: tap X Y | tap NAME | press X Y | move X Y | release X Y | key escape | key down|up a | wait SECONDS | screen");
+                    output.WriteLine("commands: tap X Y | tap NAME [N] | press X Y | move X Y | release X Y | key escape | key down|up a | wait SECONDS | screen");
                     break;
             }
         }
@@ -112,12 +112,12 @@ namespace Player
             return all == null ? Enumerable.Empty<Transform>() : all.transform.Cast<Transform>();
         }
 
-        /// <summary>The centre of the named active object of the top state.</summary>
-        Vector2 Centre(string name)
+        /// <summary>The centre of the named active object of the top state (the index-th of that name).</summary>
+        Vector2 Centre(string name, int index)
         {
             var top = StateRoots().LastOrDefault() ?? throw new InvalidOperationException("no state");
-            var found = top.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == name)
-                ?? throw new ArgumentException("no object " + name + " on " + top.name);
+            var found = top.GetComponentsInChildren<Transform>().Where(t => t.name == name).Skip(index - 1).FirstOrDefault()
+                ?? throw new ArgumentException("no object " + name + " " + index + " on " + top.name);
             var renderer = found.GetComponentsInChildren<SpriteRenderer>().FirstOrDefault();
             return renderer != null ? (Vector2)renderer.bounds.center : (Vector2)found.position;
         }

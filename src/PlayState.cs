@@ -574,6 +574,7 @@ public class PlayState : DNGameState
 				aimTime = 0;
                 currentShape.GetComponent<ShapeController>().Fall();
                 allObjects.Add(currentShape);
+                ReportChallengeAction(ChallengeAction.touched);
                 aim.DOKill();
                 aim.DOFade(0, 0.3f);
                 currentShape = null;
@@ -880,6 +881,7 @@ public class PlayState : DNGameState
 		}
 
 		ReportChallengeAction(ChallengeAction.shapeSleep);
+		ReportChallengeAction(ChallengeAction.towerCreated);
 
 		if (perfect && !IsGoalReached())
         {
@@ -1374,7 +1376,8 @@ public class PlayState : DNGameState
         {
             // The completion flag is read before ReportChallengeAction may mark the challenge
             // done, so coins are paid only on the first completion.
-            was_challenge_completed = GameData.GetInstance().IsChallengeCompleted(challenge.GetNumber(), challengeType);
+            was_challenge_completed = isDailyChallenge ? GameData.GetInstance().IsDaylyChallengeCompleted(challenge.GetNumber())
+                : GameData.GetInstance().IsChallengeCompleted(challenge.GetNumber(), challengeType);
         }
         ReportChallengeAction(ChallengeAction.goalReached);
         if (challenge == null)

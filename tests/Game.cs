@@ -71,6 +71,20 @@ namespace Tests
             throw new ArgumentException("no field " + name);
         }
 
+        /// <summary>Sets a field of a game object, private ones too.</summary>
+        public static void SetField(object target, string name, object value)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var field = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (field != null) { field.SetValue(target, value); return; }
+            }
+            throw new ArgumentException("no field " + name);
+        }
+
+        /// <summary>The saved progress (GameData's GameInfo).</summary>
+        public object SaveData => Field(Data, "data");
+
         /// <summary>A save folder whose progress was set up by a run that ended with a save.</summary>
         public static string Saved(Action<Game> prepare)
         {

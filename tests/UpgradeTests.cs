@@ -99,7 +99,8 @@ namespace Tests
             using var game = new Game(Game.AfterFirstGame(g => g.Data.SetUpgradesPurchased(1)));
             game.StartRun();
             game.Drop();
-            game.Drop(480, 0.8f);
+            game.Drop(480, 0.5f);
+            for (int i = 0; i < 30 && Layer(game).Find("water_splash(Clone)") == null; i++) game.Do("wait 0.1");
             Assert.NotNull(Layer(game).Find("water_splash(Clone)"));
             game.Do("wait 5");
             Assert.EndsWith("LoseState", game.States());

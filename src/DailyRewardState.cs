@@ -60,11 +60,11 @@ public class DailyRewardState : DNGameState
 
         currentReward = rewards[number];
 
-        // Claims and saves the daily reward, then adds coins matching this slot, e.g. 50 for
-        // number 2.
+        // Claims the daily reward, adds coins matching this slot, e.g. 50 for number 2, and
+        // saves both.
         GameData.GetInstance().OnGetDailyReward();
-        GameData.GetInstance().Save();
         GameData.GetInstance().AddCoins(rewardValues[number]);
+        GameData.GetInstance().Save();
     }
 
         public override void UpdateLogic(float dt)

@@ -109,6 +109,15 @@ public class OptionsState : DNGameState
         // The pop happens 0.75 s after the hide tweens start, giving them time to play.
         AddGameObject(new DNTimer(DNStateManager.GetInstance().PopState, 0.75f));
         hidding = true;
+        // Rotates the menu's options button back by 90 and, on completion, undoes the z offset
+        // MainMenuState added when options opened.
+        MainMenuState.g_instance.buttonOptions.transform.DORotate(new Vector3(0, 0, 90), .5f,
+            RotateMode.FastBeyond360)
+                        .OnComplete(delegate
+                        {
+                            MainMenuState.g_instance.buttonOptions.transform.localPosition -=
+                                new Vector3(0, 0, -1);
+                        });
     }
 
     public override void
@@ -143,15 +152,6 @@ public class OptionsState : DNGameState
             return false;
 
         OnBackTouch();
-        // Rotates the menu's options button back by 90 and, on completion, undoes the z offset
-        // MainMenuState added when options opened.
-        MainMenuState.g_instance.buttonOptions.transform.DORotate(new Vector3(0, 0, 90), .5f,
-            RotateMode.FastBeyond360)
-                        .OnComplete(delegate
-                        {
-                            MainMenuState.g_instance.buttonOptions.transform.localPosition -=
-                                new Vector3(0, 0, -1);
-                        });
         return false;
     }
 }

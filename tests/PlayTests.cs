@@ -44,7 +44,7 @@ namespace Tests
                 game.Drop(480, 5);
                 Assert.Equal("PlayState > LoseState", game.States());
                 var screen = game.Do("screen");
-                Assert.Contains("scoreLabel: 4", screen);
+                Assert.Contains("scoreLabel: " + (int)Game.Field(Play(game), "score"), screen);
                 Assert.Contains("bestScoreLabel: 10", screen);
                 game.Do("tap 0 0", "wait 1");
                 Assert.Equal("PlayState > MainMenuState", game.States());

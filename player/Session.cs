@@ -25,6 +25,8 @@ namespace Player
             Directory.CreateDirectory(saveFolder);
             Application.persistentDataPath = Path.GetFullPath(saveFolder);
             StandIn.Notice += text => output.WriteLine("* " + text);
+            FenvaZo.CrossPromoEvents.ShowEvent += () => output.WriteLine("* cross promotion shown");
+            FenvaZo.CrossPromoEvents.HideEvent += () => output.WriteLine("* cross promotion hidden");
             Resources.LoadScene("scene");
             EngineLoop.Frame(FrameTime);
         }

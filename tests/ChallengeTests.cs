@@ -46,7 +46,8 @@ namespace Tests
             OpenChallenges(game);
             game.Do("tap challenge_button(Clone) 1", "wait 0.5", "tap buttonPlay", "wait 1.5");
             game.Drop();
-            game.Drop(480, 8);
+            game.Miss();
+            game.Do("wait 2");
             Assert.Equal("SelectChallengeState > ChallengeDescriptionState", game.States());
             Assert.Contains("header: Challenge 1", game.Do("screen"));
             Assert.False((bool)game.Data.IsChallengeCompleted(0, Normal(game)));

@@ -29,9 +29,11 @@ namespace Tests
         public readonly string SaveFolder;
 
         /// <param name="start">false: only the engine is set up with the save folder, the game is not started.</param>
-        public Game(string saveFolder = null, bool start = true)
+        /// <param name="beforeStart">runs before the game starts, for example to set the phone's platform.</param>
+        public Game(string saveFolder = null, bool start = true, Action<Game> beforeStart = null)
         {
             SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            beforeStart?.Invoke(this);
             if (!start)
             {
                 Directory.CreateDirectory(SaveFolder);
@@ -109,16 +111,26 @@ namespace Tests
         /// <summary>Starts a run from the main menu: a tap, and the menu's hide animation.</summary>
         public void StartRun() => Do("tap 0 0", "wait 1");
 
+        /// <summary>
+        /// Drops shapes far to the right and to the left until one misses the tower and the run
+        /// leaves the play state (a wide shape can still rest on the pedestal's edge).
+        /// </summary>
+        public void Miss()
+        {
+            for (int i = 0; i < 8 && States() == "PlayState"; i++) Drop(i % 2 == 0 ? 480 : -480, 7);
+        }
+
         /// <summary>Takes the shape in hand at x 0, releases it at x and waits for it to settle.</summary>
         public string Drop(float x = 0, float wait = 2.5f) =>
             Do("press 0 0", "move " + x / 2 + " 0", "move " + x + " 0", "release " + x + " 0", "wait " + wait);
 
-        /// <summary>Types the commands, one a line, and returns what the player printed.</summary>
+        /// <summary>Types the commands, one a line, and returns what the player printed since the last call.</summary>
         public string Do(params string[] commands)
         {
-            output.GetStringBuilder().Clear();
             foreach (var command in commands) execute.Invoke(session, new object[] { command });
-            return output.ToString();
+            var printed = output.ToString();
+            output.GetStringBuilder().Clear();
+            return printed;
         }
 
         /// <summary>The states on the stack, bottom to top, as the screen shows them.</summary>

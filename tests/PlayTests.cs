@@ -41,7 +41,8 @@ namespace Tests
             {
                 game.StartRun();
                 game.Drop();
-                game.Drop(480, 5);
+                game.Miss();
+                if (game.States().EndsWith("ContinueForAdsState")) game.Do("tap 0 -700", "wait 5");
                 Assert.Equal("PlayState > LoseState", game.States());
                 var screen = game.Do("screen");
                 Assert.Contains("scoreLabel: " + (int)Game.Field(Play(game), "score"), screen);

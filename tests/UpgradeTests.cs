@@ -99,8 +99,11 @@ namespace Tests
             using var game = new Game(Game.AfterFirstGame(g => g.Data.SetUpgradesPurchased(1)));
             game.StartRun();
             game.Drop();
-            game.Drop(480, 0.5f);
-            for (int i = 0; i < 30 && Layer(game).Find("water_splash(Clone)") == null; i++) game.Do("wait 0.1");
+            for (int i = 0; i < 8 && Layer(game).Find("water_splash(Clone)") == null; i++)
+            {
+                game.Drop(i % 2 == 0 ? 480 : -480, 0.5f);
+                for (int k = 0; k < 30 && Layer(game).Find("water_splash(Clone)") == null; k++) game.Do("wait 0.1");
+            }
             Assert.NotNull(Layer(game).Find("water_splash(Clone)"));
             game.Do("wait 5");
             Assert.EndsWith("LoseState", game.States());

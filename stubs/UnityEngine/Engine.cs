@@ -155,7 +155,7 @@ namespace UnityEngine
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
         {
             var go = new GameObject(source.name, true) { layer = source.layer, tag = source.tag };
-            go.activeSelf = source.activeSelf;
+            go.selfActive = source.selfActive;
             map[source] = go;
             map[source.transform] = go.transform;
             foreach (var c in source.components)

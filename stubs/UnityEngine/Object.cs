@@ -73,7 +73,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf = true;
+        internal bool selfActive = true;
         internal bool inScene;
         public int layer;
         public string tag = "Untagged";
@@ -93,14 +93,13 @@ namespace UnityEngine
         public Transform transform => transformComponent;
         public GameObject gameObject => this;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        bool ActiveSelfValue => activeSelf;
-        public bool activeSelfState => activeSelf;
+        public bool activeSelf => selfActive;
 
         public void SetActive(bool value)
         {
-            if (activeSelf == value) return;
+            if (selfActive == value) return;
             bool before = activeInHierarchy;
-            activeSelf = value;
+            selfActive = value;
             if (inScene && !before && activeInHierarchy) EngineLoop.Activate(this);
         }
 

@@ -96,20 +96,24 @@ namespace UnityEngine.Purchasing
 
     /// <summary>
     /// The store: every purchase is answered unpaid (PaymentDeclined). Only a test's own call to
-    /// PayNextPurchase makes the next one pay, with a receipt that the stand-in validator accepts.
+    /// PayNextPurchase makes the next one pay, with a receipt that the stand-in validator accepts;
+    /// only a test's own call to PaidBefore puts an earlier paid purchase on the player's account.
     /// </summary>
     public class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions
     {
         static bool payNext;
         internal static readonly HashSet<string> issuedReceipts = new HashSet<string>();
+        /// <summary>The non-consumables the player's store account has paid for.</summary>
+        static readonly HashSet<string> owned = new HashSet<string>();
         readonly IStoreListener listener;
-        readonly List<Product> owned = new List<Product>();
 
         internal StandInStore(IStoreListener listener) { this.listener = listener; }
 
         public ProductCollection products { get; } = new ProductCollection();
 
         public static void PayNextPurchase() => payNext = true;
+
+        public static void PaidBefore(string productId) => owned.Add(productId);
 
         public void InitiatePurchase(Product product)
         {
@@ -121,18 +125,24 @@ namespace UnityEngine.Purchasing
                 return;
             }
             payNext = false;
+            if (product.definition.type == ProductType.NonConsumable) owned.Add(product.definition.id);
+            Deliver(product);
+        }
+
+        void Deliver(Product product)
+        {
             product.receipt = "stand-in-receipt:" + Guid.NewGuid();
             issuedReceipts.Add(product.receipt);
-            if (product.definition.type == ProductType.NonConsumable) owned.Add(product);
             listener.ProcessPurchase(new PurchaseEventArgs(product));
         }
 
         public T GetExtension<T>() where T : IStoreExtension => (T)(object)this;
 
-        /// <summary>Replays the non-consumables bought in this store.</summary>
+        /// <summary>Replays the non-consumables the account has paid for.</summary>
         public void RestoreTransactions(Action<bool> callback)
         {
-            foreach (var p in owned) listener.ProcessPurchase(new PurchaseEventArgs(p));
+            StandIn.Record("the store restores " + owned.Count + " purchase(s)");
+            foreach (var id in owned) if (products.WithID(id) is Product p) Deliver(p);
             callback?.Invoke(true);
         }
     }

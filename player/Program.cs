@@ -6,11 +6,13 @@ namespace Player
     {
         /// <summary>
         /// dotnet run --project player [SAVE_FOLDER]; the save folder may also come from GAME_SAVE_DIR.
+        /// GAME_DEBUG=1 also prints the game's Debug.Log lines (to standard error).
         /// Reads one command a line until the end of input or until the game quits.
         /// </summary>
         public static int Main(string[] args)
         {
             string save = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SAVE_DIR") ?? "save";
+            UnityEngine.Debug.logToConsole = Environment.GetEnvironmentVariable("GAME_DEBUG") == "1";
             var session = new Session(save, Console.Out);
             string line;
             while (!session.Quit && (line = Console.ReadLine()) != null)

@@ -145,7 +145,7 @@ public class LoseState : DNGameState
         shader.SetActive(false);
 
         NativeShare.GetInstance().DoScreenshot(new List<Camera>());
-        NativeShare.GetInstance().ShareScreenshotWithText(DNStringManager.GetInstance().GetString("SHARE_NEW_BEST_MESSAGE").Replace("%", scoreLabel.text) + "\nhttps://itunes.apple.com/app/idYOUR_APP_STORE_ID\nhttps://play.google.com/store/apps/details?id=YOUR_PACKAGE_NAME");
+        NativeShare.GetInstance().ShareScreenshotWithText(DNStringManager.GetInstance().GetString("SHARE_NEW_BEST_MESSAGE").Replace("%", scoreLabel.text) + "\n" + Constants.IOS_DOWNLOAD_URL + "\n" + Constants.ANDROID_DOWNLOAD_URL);
 
         buttonShare.gameObject.SetActive(true);
         buttonNoAds.gameObject.SetActive(!VoodooSauce.IsPremium());

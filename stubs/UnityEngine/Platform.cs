@@ -178,11 +178,18 @@ namespace UnityEngine
         public static void Vibrate() => StandIn.Record("the phone vibrates");
     }
 
-    /// <summary>The phone's Java bridge: records each call, answers with a new bridge object.</summary>
+    /// <summary>
+    /// The phone's Java bridge: records each call and answers with bridge objects. An object keeps
+    /// the extras put on it, and starting a share chooser shows the share sheet with its text and image.
+    /// </summary>
     public class AndroidJavaObject : IDisposable
     {
         public readonly string className;
         public static readonly List<string> calls = new List<string>();
+        /// <summary>The packages installed on the phone, besides this game.</summary>
+        public static readonly HashSet<string> installedPackages = new HashSet<string>();
+        readonly Dictionary<string, object> extras = new Dictionary<string, object>();
+        object value;
 
         public AndroidJavaObject(string className, params object[] args)
         {
@@ -192,18 +199,41 @@ namespace UnityEngine
 
         static string Args(object[] args) => "(" + string.Join(", ", (args ?? new object[0]).Select(a => a is AndroidJavaObject j ? j.className : a?.ToString())) + ")";
 
-        public void Call(string method, params object[] args) => calls.Add(className + "." + method + Args(args));
+        public void Call(string method, params object[] args)
+        {
+            calls.Add(className + "." + method + Args(args));
+            if (method == "startActivity" && args[0] is AndroidJavaObject chooser && chooser.value is AndroidJavaObject intent)
+                StandIn.Record("share sheet: \"" + intent.Extra("EXTRA_TEXT") + "\" with the image " + ((intent.Extra("EXTRA_STREAM") as AndroidJavaObject)?.value ?? "none"));
+        }
+
+        object Extra(string key) => extras.TryGetValue(key, out var v) ? v : null;
+
         public void CallStatic(string method, params object[] args) => calls.Add(className + "." + method + Args(args));
-        public T Call<T>(string method, params object[] args) { Call(method, args); return Answer<T>(method, args); }
-        public T CallStatic<T>(string method, params object[] args) { CallStatic(method, args); return Answer<T>(method); }
-        public T GetStatic<T>(string field) { calls.Add(className + "." + field); return Answer<T>(field); }
 
-        /// <summary>The packages installed on the phone, besides this game.</summary>
-        public static readonly HashSet<string> installedPackages = new HashSet<string>();
+        public T Call<T>(string method, params object[] args)
+        {
+            Call(method, args);
+            if (method == "putExtra") extras[args[0]?.ToString() ?? ""] = args[1];
+            if (method == "getLaunchIntentForPackage" && !installedPackages.Contains(args[0] as string)) return default;
+            return method == "putExtra" || method == "setAction" || method == "setType" ? As<T>(this) : Answer<T>(method, null);
+        }
 
-        T Answer<T>(string name, params object[] args) =>
-            name == "getLaunchIntentForPackage" && !installedPackages.Contains(args[0] as string) ? default
-            : typeof(T) == typeof(AndroidJavaObject) || typeof(T) == typeof(AndroidJavaClass) ? (T)(object)new AndroidJavaClass(name) : default;
+        public T CallStatic<T>(string method, params object[] args)
+        {
+            CallStatic(method, args);
+            return Answer<T>(method, args.Length > 0 ? args[0] : null);
+        }
+
+        /// <summary>A static field: a constant's own name, or a bridge object.</summary>
+        public T GetStatic<T>(string field)
+        {
+            calls.Add(className + "." + field);
+            return typeof(T) == typeof(string) ? (T)(object)field : Answer<T>(field, null);
+        }
+
+        static T As<T>(AndroidJavaObject o) => typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)) ? (T)(object)o : default;
+
+        static T Answer<T>(string name, object value) => As<T>(new AndroidJavaClass(name) { value = value });
 
         public void Dispose() { }
     }

@@ -20,18 +20,6 @@ namespace UnityEngine
         /// <summary>Runs one physics step; set by the physics stand-in.</summary>
         internal static Action<float> physicsStep;
 
-        /// <summary>Empties the scene and the engine's state, for a fresh start in the same process.</summary>
-        public static void Reset()
-        {
-            foreach (var go in roots.ToArray()) go.DestroyNow();
-            roots.Clear(); behaviours.Clear(); coroutines.Clear(); pendingDestroy.Clear();
-            fixedAccumulator = 0;
-            Time.Reset();
-            Input.Reset();
-            Physics2D.Reset();
-            Resources.ClearCache();
-        }
-
         internal static void Wake(Component c)
         {
             if (!(c is MonoBehaviour mb) || mb.awoken || mb.destroyed) return;
@@ -90,9 +78,6 @@ namespace UnityEngine
             foreach (var c in behaviours.ToArray())
                 if (Live(c)) Send(c, message, args);
         }
-
-        /// <summary>Sends a message to every live script, as Unity does for OnApplicationFocus.</summary>
-        public static void Broadcast(string message, params object[] args) => Each(message, args);
 
         /// <summary>Runs one frame of dt seconds of game time.</summary>
         public static void Frame(float dt)

@@ -40,8 +40,6 @@ namespace UnityEngine
             EngineLoop.pendingDestroy.Add(obj);
         }
 
-        public static void DestroyImmediate(Object obj) { if (obj) obj.DestroyNow(); }
-
         internal virtual void DestroyNow() { destroyed = true; }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
@@ -255,10 +253,6 @@ namespace UnityEngine
             if (routine.MoveNext()) EngineLoop.coroutines.Add(c);
             return c;
         }
-
-        public void StopCoroutine(Coroutine c) => EngineLoop.coroutines.Remove(c);
-        public void StopAllCoroutines() => EngineLoop.coroutines.RemoveAll(c => c.owner == this);
-        public static void print(object message) => Debug.Log(message);
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -266,12 +260,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class HideInInspector : Attribute { }
 }
 
 namespace UnityEngine

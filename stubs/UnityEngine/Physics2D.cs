@@ -20,11 +20,9 @@ namespace UnityEngine
         public float angularVelocity;
         public float angularDrag = 0.05f;
         public float gravityScale = 1f;
-        public float mass = 1f;
         public bool simulated = true;
         public bool freezeRotation;
         public PhysicsMaterial2D sharedMaterial;
-        public bool isKinematic => bodyType == RigidbodyType2D.Kinematic;
     }
 
     public struct ContactPoint2D
@@ -85,7 +83,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         public Vector2 offset;
         internal override IEnumerable<Vector2> LocalPoints()
         {
@@ -107,15 +105,6 @@ namespace UnityEngine
         static HashSet<(Collider2D, Collider2D)> inside = new HashSet<(Collider2D, Collider2D)>();
 
         static Physics2D() { EngineLoop.physicsStep = Step; }
-
-        internal static void Reset()
-        {
-            gravity = new Vector2(0, -9.81f);
-            maxLinearCorrection = 0.2f;
-            touching.Clear();
-            inside.Clear();
-            EngineLoop.physicsStep = Step;
-        }
 
         static bool Solid(Collider2D c) => c && c.isActiveAndEnabled && !c.isTrigger && (c.attachedRigidbody == null || c.attachedRigidbody.simulated);
 

@@ -17,23 +17,17 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; private set; }
-        internal static void BeginFrame(float dt) { unscaledDeltaTime = dt; deltaTime = dt * timeScale; time += deltaTime; frameCount++; }
-        internal static void Reset() { time = 0; frameCount = 0; timeScale = 1; deltaTime = 0; }
+        internal static void BeginFrame(float dt) { deltaTime = dt * timeScale; time += deltaTime; }
     }
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
     public struct Touch
     {
         public Vector2 position;
-        public TouchPhase phase;
     }
 
     /// <summary>Input fed by the player: the mouse (in screen pixels), its button 0 and keys.</summary>
@@ -56,10 +50,8 @@ namespace UnityEngine
         static string KeyName(KeyCode k) => k.ToString().ToLowerInvariant();
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(KeyName(key));
         public static bool GetKeyUp(KeyCode key) => keysUp.Contains(KeyName(key));
-        public static bool GetKey(KeyCode key) => keysHeld.Contains(KeyName(key));
         public static bool GetKeyDown(string name) => keysDown.Contains(name);
         public static bool GetKeyUp(string name) => keysUp.Contains(name);
-        public static bool GetKey(string name) => keysHeld.Contains(name);
 
         // The player's side.
         public static void SetMouse(Vector2 screenPixels) => mousePosition = new Vector3(screenPixels.x, screenPixels.y, 0);
@@ -69,7 +61,6 @@ namespace UnityEngine
         public static void ReleaseKey(string name) { keysUp.Add(name); keysHeld.Remove(name); }
 
         internal static void EndFrame() { down = up = false; keysDown.Clear(); keysUp.Clear(); lastMouse = mousePosition; }
-        internal static void Reset() { EndFrame(); held = false; keysHeld.Clear(); mousePosition = lastMouse = Vector3.zero; }
     }
 
     public static class Screen
@@ -121,7 +112,6 @@ namespace UnityEngine
 
         public static void OpenURL(string url) => StandIn.Record("URL opened: " + url);
         public static void Quit() { isQuitting = true; StandIn.Record("the game quit"); }
-        internal static void ResetQuit() => isQuitting = false;
     }
 
     /// <summary>PlayerPrefs kept in a file in the save folder.</summary>
@@ -146,14 +136,10 @@ namespace UnityEngine
             }
         }
 
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static string GetString(string key, string def = "") => Values.TryGetValue(key, out var v) ? v : def;
         public static int GetInt(string key, int def = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : def;
-        public static float GetFloat(string key, float def = 0) => Values.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : def;
         public static void SetString(string key, string value) { Values[key] = value.Replace('\n', ' '); Save(); }
         public static void SetInt(string key, int value) => SetString(key, value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => SetString(key, value.ToString(CultureInfo.InvariantCulture));
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 
         public static void Save()
         {
@@ -310,6 +296,5 @@ namespace UnityEngine
     {
         static readonly System.Text.Json.JsonSerializerOptions options = new System.Text.Json.JsonSerializerOptions { IncludeFields = true };
         public static T FromJson<T>(string json) => System.Text.Json.JsonSerializer.Deserialize<T>(json, options);
-        public static string ToJson(object obj) => System.Text.Json.JsonSerializer.Serialize(obj, obj.GetType(), options);
     }
 }

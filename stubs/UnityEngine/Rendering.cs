@@ -9,18 +9,13 @@ namespace UnityEngine
     public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
     public enum RenderTextureFormat { ARGB32 = 0, Default = 7 }
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
-        public Color backgroundColor = Color.black;
+        public Color backgroundColor = new Color(0, 0, 0);
         public RenderTexture targetTexture;
-        public int cullingMask = -1;
-        public static Camera main => Object.FindAll<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
         public static Camera[] allCameras => Object.FindAll<Camera>().Where(c => c.isActiveAndEnabled).ToArray();
-        public static int allCamerasCount => allCameras.Length;
         public void Render() { }
     }
 
@@ -37,7 +32,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public int sortingOrder;
         [SerializeField] Material sharedMaterialValue;
         [NonSerialized] Material instanceMaterial;
 
@@ -65,8 +59,6 @@ namespace UnityEngine
                 return new Bounds(new Vector3((minX + maxX) / 2, (minY + maxY) / 2, t.position.z), new Vector3(maxX - minX, maxY - minY, 0));
             }
         }
-
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
     }
 
     /// <summary>A blank placeholder picture with a size (pixels are world units here).</summary>
@@ -81,7 +73,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
         protected override Vector2 LocalSize => sprite == null ? Vector2.zero : new Vector2(sprite.rect.width, sprite.rect.height);
     }
 
@@ -131,8 +122,6 @@ namespace UnityEngine
     {
         public Camera worldCamera;
         public float planeDistance = 100f;
-        public RenderMode renderMode = RenderMode.ScreenSpaceCamera;
-        public int sortingOrder;
     }
 
     public class Texture : Object

@@ -41,11 +41,6 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Image : Graphic
-    {
-        public Sprite sprite;
-    }
-
     public class CanvasScaler : Behaviour
     {
         public Vector2 referenceResolution = new Vector2(800, 600);

@@ -1,5 +1,4 @@
 // Stand-in for the GameAnalytics SDK (GameAnalyticsSDK): records each event as the analytics service would receive it.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GameAnalyticsSDK
@@ -8,8 +7,7 @@ namespace GameAnalyticsSDK
 
     public static class GameAnalyticsEvents
     {
-        public static readonly List<string> recorded = new List<string>();
-        internal static void Record(string text) { recorded.Add(text); StandIn.Record("analytics: " + text); }
+        internal static void Record(string text) => StandIn.Record("analytics: " + text);
     }
 }
 

@@ -34,8 +34,8 @@ public class ChallengeButton: DNButtonBase
 		{
 			// One palette entry per block of 12 numbers, cycling after six. For example, number 30
 			// uses index (30/12)%6 = 2.
-			completedColor = notCompletedColors[(number/12)%notCompletedColors.Length].ToUnityColor();
-			notCompletedColor = completedColors[(number/12)%completedColors.Length].ToUnityColor();
+			completedColor = completedColors[(number/12)%completedColors.Length].ToUnityColor();
+			notCompletedColor = notCompletedColors[(number/12)%notCompletedColors.Length].ToUnityColor();
 		}
 		else
 		{

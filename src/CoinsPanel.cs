@@ -27,6 +27,8 @@ public class CoinsPanel : DNGuiObject {
     /// the clock.
     /// </summary>
     public void RunChangeValueAnimation() {
+        if (animNow)
+            oldCoinsValue = int.Parse(label.text);
         newCoinsValue = GameData.GetInstance().GetCoins();
         animNow = true;
         liveTime = 0;

@@ -74,7 +74,11 @@ public class ContinueForAdsState : DNGameState {
 						adsCallback = null;
 					}
 				}
-				, loseCallback); 
+				, ()=>
+				{
+					DNStateManager.GetInstance().PopState();
+					loseCallback();
+				}); 
 				
 				StatisticsManager.GetInstance().Report("Resurrect touch");
 		}

@@ -62,9 +62,9 @@ public class DNButtonLight : DNButtonBase
     protected override bool HitTestSmart(Vector2 pos)
     {
         // The half-extent is used because the test runs out from the centre. Example: bounds 2
-        // wide, hitZoneScaleX 1.5 and localScale.x 1 give 1.5 on each side.
-        float hitZoneBoundX = curIcon.bounds.size.x * hitZoneScaleX * curIcon.transform.localScale.x / 2f;
-        float hitZoneBoundY = curIcon.bounds.size.y * hitZoneScaleY * curIcon.transform.localScale.y / 2f;
+        // wide and hitZoneScaleX 1.5 give 1.5 on each side.
+        float hitZoneBoundX = curIcon.bounds.size.x * hitZoneScaleX / 2f;
+        float hitZoneBoundY = curIcon.bounds.size.y * hitZoneScaleY / 2f;
 
         return pos.x > transform.position.x - hitZoneBoundX && 
             pos.x < transform.position.x + hitZoneBoundX &&

@@ -106,8 +106,8 @@ public class DNButtonSound : DNButtonBase
     protected override bool HitTestSmart(Vector2 pos)
     {
         // onUp is sized for every state, so all four sprites are assumed to share its size.
-        float hitZoneBoundX = onUp.bounds.size.x * hitZoneScaleX * onUp.transform.localScale.x / 2f;
-        float hitZoneBoundY = onUp.bounds.size.y * hitZoneScaleY * onUp.transform.localScale.y / 2f;
+        float hitZoneBoundX = onUp.bounds.size.x * hitZoneScaleX / 2f;
+        float hitZoneBoundY = onUp.bounds.size.y * hitZoneScaleY / 2f;
 
         return pos.x > transform.position.x - hitZoneBoundX && 
             pos.x < transform.position.x + hitZoneBoundX &&

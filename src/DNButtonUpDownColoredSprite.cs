@@ -92,7 +92,6 @@ public class DNButtonUpDownColoredSprite : DNButtonBase
 
     public override void RunHideWithAlphaAnim(float delay = 0)
     {
-        // Hiding ignores delay and starts at once.
-        icon.DOFade(0, 0.2f);
+        icon.DOFade(0, 0.2f).SetDelay(delay);
     }
 }

@@ -76,10 +76,8 @@ public class DNButtonUpDownText : DNButtonBase
             return false;
         }
         
-        // Unlike the Container and Icon variants, stateUp's localScale is multiplied in on top of
-        // its world bounds.
-        float hitZoneBoundX = stateUp.bounds.size.x * hitZoneScaleX * stateUp.transform.localScale.x / 2f;
-        float hitZoneBoundY = stateUp.bounds.size.y * hitZoneScaleY * stateUp.transform.localScale.y / 2f;
+        float hitZoneBoundX = stateUp.bounds.size.x * hitZoneScaleX / 2f;
+        float hitZoneBoundY = stateUp.bounds.size.y * hitZoneScaleY / 2f;
 
         return pos.x > transform.position.x - hitZoneBoundX &&
             pos.x < transform.position.x + hitZoneBoundX &&

@@ -36,8 +36,6 @@ public class DNButtonVibration : DNButtonBase
     {
         if(selected && HitTestSmart(pos))
         {
-            // When a callback is set it runs here and again inside ToggleVibration, so it fires
-            // twice per toggle.
             if (callback != null)
             {
                 DNSoundManager.GetInstance().PlaySound("click", 1f);
@@ -65,9 +63,6 @@ public class DNButtonVibration : DNButtonBase
         // Vibrates only when turning it on, as immediate feedback. Turning it off stays silent.
         if (GameData.GetInstance().IsVibrationEnabled())
             Handheld.Vibrate();
-
-        if (callback != null)
-            callback();
     }
 
     private void Select(bool selected)
@@ -111,8 +106,8 @@ public class DNButtonVibration : DNButtonBase
     protected override bool HitTestSmart(Vector2 pos)
     {
         // onUp sets the area for all four states, so they are assumed to share its size.
-        float hitZoneBoundX = onUp.bounds.size.x * hitZoneScaleX * onUp.transform.localScale.x / 2f;
-        float hitZoneBoundY = onUp.bounds.size.y * hitZoneScaleY * onUp.transform.localScale.y / 2f;
+        float hitZoneBoundX = onUp.bounds.size.x * hitZoneScaleX / 2f;
+        float hitZoneBoundY = onUp.bounds.size.y * hitZoneScaleY / 2f;
 
         return pos.x > transform.position.x - hitZoneBoundX && 
             pos.x < transform.position.x + hitZoneBoundX &&

@@ -56,10 +56,10 @@ public class DNCheckBox : DNButtonBase
 
     protected override bool HitTestSmart(Vector2 pos)
     {
-        // The hit area is taken from checkedPic's bounds. An unchecked checkedPic is inactive, and
-        // those bounds then may not reflect the sprite.
-        float hitZoneBoundX = (checkedPic.bounds.size.x * hitZoneScaleX) / 2f;
-        float hitZoneBoundY = (checkedPic.bounds.size.y * hitZoneScaleY) / 2f;
+        // The hit area is taken from checkedPic's sprite and scale, which stay while an unchecked
+        // checkedPic is inactive.
+        float hitZoneBoundX = (checkedPic.sprite.bounds.size.x * checkedPic.transform.lossyScale.x * hitZoneScaleX) / 2f;
+        float hitZoneBoundY = (checkedPic.sprite.bounds.size.y * checkedPic.transform.lossyScale.y * hitZoneScaleY) / 2f;
 
         return pos.x > transform.position.x - hitZoneBoundX && pos.x < transform.position.x + hitZoneBoundX &&
                 pos.y > transform.position.y - hitZoneBoundY && pos.y < transform.position.y + hitZoneBoundY;

@@ -67,10 +67,8 @@ public class DNFadeButton : DNButtonBase
 
     protected override bool HitTestSmart(Vector2 pos)
     {
-        // Unlike the other buttons there is no division by 2, so the area is twice the sprite's
-        // size on each axis. Example: 1 wide gives ±1.
-        float hitZoneBoundX = picture.bounds.size.x * hitZoneScaleX * picture.transform.localScale.x;
-        float hitZoneBoundY = picture.bounds.size.y * hitZoneScaleY * picture.transform.localScale.y;
+        float hitZoneBoundX = picture.bounds.size.x * hitZoneScaleX / 2f;
+        float hitZoneBoundY = picture.bounds.size.y * hitZoneScaleY / 2f;
 
         return pos.x > transform.position.x - hitZoneBoundX && pos.x < transform.position.x + hitZoneBoundX &&
                 pos.y > transform.position.y - hitZoneBoundY && pos.y < transform.position.y + hitZoneBoundY;

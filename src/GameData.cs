@@ -254,9 +254,8 @@ public class GameData
 	
 	public void Load()
 	{
-		// Set before reading, so Save is allowed even when the file is missing or unreadable. Save
-		// then writes the in-memory data to the file.
-		loaded = true;
+		// Set only when the file is missing or was read, so an unreadable file is never overwritten
+		// by Save.
 		try
 		{
 			// The save file name is fixed, and progress is only found under this exact path.
@@ -271,6 +270,7 @@ public class GameData
 					// If this throws, data keeps its previous value, which is a fresh GameInfo on
 					// the first Load.
 					data = (GameInfo)bf.Deserialize (file);
+					loaded = true;
 				}
 				catch(Exception ex)
 				{
@@ -281,6 +281,7 @@ public class GameData
 			else
 			{
 				Debug.Log("gamedata file doesn't exist");
+				loaded = true;
 			}
 		}
 		catch(Exception ex)
@@ -315,7 +316,8 @@ public class GameData
 	
 	public void Save()
 	{
-		// Refuses until Load has run, so default data never replaces the saved file.
+		// Refuses until Load has run and read or missed the file, so default data never replaces
+		// the saved file.
 		if(!loaded)
 		{
 			Debug.LogWarning("Try to save, but data is not loaded");
@@ -493,9 +495,9 @@ public class GameData
 
 	public void SetUpgradesPurchased(int value)
 	{
-		// Clamps to 0..Length-1, so a value of 24 is stored as 23.
+		// Clamps to 0..Length, so a value of 25 is stored as 24, all bought.
 		if(value >= upgrades.Length)
-			value = upgrades.Length - 1;
+			value = upgrades.Length;
 		if(value < 0)
 			value = 0;
 		data.upgradesPurchased = value;

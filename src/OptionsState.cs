@@ -123,7 +123,8 @@ public class OptionsState : DNGameState
     public override void
         OnAndroidBackTouch()
     {
-        OnBackTouch();
+        if (!hidding)
+            OnBackTouch();
     }
 
     private void OnVibrationTouch()

@@ -45,13 +45,13 @@ public class PerfectEffect : MonoBehaviour {
 			counterLabel.transform.DOScale (1.7f, 0.25f).SetDelay (0.4f);
 			counterLabel.transform.DOScale (1f, 0.25f).SetDelay (0.65f);
 			if(GameData.GetInstance().IsNightMode()) {
-				// Each target is read from the colour when the tween is created, not from where
-				// the first tween ends.
+				// Each target is read from the colour when the tween is created, so the second
+				// returns to the colour the label had before the pulse.
 				counterLabel.DOColor(counterLabel.color + new Color(0.15f,0.15f,0.15f,0), 0.25f).SetDelay(0.4f).SetEase(Ease.Linear);
-				counterLabel.DOColor(counterLabel.color + new Color(0.15f,0.15f,0.15f,0), 0.25f).SetDelay(0.6f).SetEase(Ease.Linear);
+				counterLabel.DOColor(counterLabel.color, 0.25f).SetDelay(0.6f).SetEase(Ease.Linear);
 			} else {
 				counterLabel.DOColor(counterLabel.color - new Color(0.05f,0.05f,0.05f,0), 0.25f).SetDelay(0.4f).SetEase(Ease.Linear);
-				counterLabel.DOColor(counterLabel.color - new Color(0.05f,0.05f,0.05f,0), 0.25f).SetDelay(0.65f).SetEase(Ease.Linear);
+				counterLabel.DOColor(counterLabel.color, 0.25f).SetDelay(0.65f).SetEase(Ease.Linear);
 			}
 		} else {
 			counterLabel.text = string.Empty;

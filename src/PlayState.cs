@@ -2720,12 +2720,11 @@ public class PlayState : DNGameState
     }
 
 	/// <summary>
-	/// Always returns the first entry of the current palette, whatever colour is in play.
+	/// The colour NextColor last chose, the one in play.
 	/// </summary>
 	public Color GetCurrentFigureColor()
 	{
-        Color[] schemes = GetCurrentColorSchemes();
-        return schemes[0];
+        return colorScheme;
 	}
     public void ApplyDayOrNight()
     {

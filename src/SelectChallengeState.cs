@@ -443,8 +443,10 @@ public class SelectChallengeState : DNSwipableGameState
 		bool found = base.OnMouseDown(pos);
 	
 		edgeTween = false;
-		// Touching the list stops any running tween so the drag takes control at once.
+		// Touching the list stops any running tween, the opening slide too, so the drag takes
+		// control at once.
 		balls.transform.DOKill();	
+		showing = false;
 		scrolling = true;
 		oldLayerY = balls.transform.localPosition.y;
 		touchPoint = pos.y;
@@ -460,6 +462,7 @@ public class SelectChallengeState : DNSwipableGameState
 	void OnChallengesAvailable()
 	{
 		daylyChallengesTimer.gameObject.SetActive(false);
+		rewardData.gameObject.SetActive(true);
 		
 		for(int i=0; i<3; ++i)
 		{

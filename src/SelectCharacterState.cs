@@ -389,6 +389,7 @@ public class SelectCharacterState : DNSwipableGameState
 	
 		edgeTween = false;
 		balls.transform.DOKill();	
+		showing = false;
 		scrolling = true;
 		oldLayerY = balls.transform.localPosition.y;
 		touchPoint = pos.y;

@@ -169,8 +169,8 @@ public class ShapeController : MonoBehaviour
 			if(count == 2 && contactsTemp[0].otherCollider == contactsTemp[1].otherCollider && Vector2.Distance(contactsTemp[0].point, contactsTemp[1].point) < 30f)
 				count = 1;
 			
-			// Correction only ever rises with waitTime. Before 0.4 s it keeps its previous value,
-			// which starts at 1. For example, at 1.2 s it is 5.
+			// Correction only ever rises with waitTime. Before 0.4 s it is 1. For example, at 1.2 s
+			// it is 5.
 			if(waitTime > 5.5f)
 				correction = 60f;
 			else if(waitTime > 3.5f)
@@ -185,10 +185,12 @@ public class ShapeController : MonoBehaviour
 				correction = 3f;
 			else if(waitTime > 0.4f)
 				correction = 1.5f;
+			else
+				correction = 1f;
 
 			// An upright shape gets double tolerance. A tilted shape touching fewer than two
 			// colliders, unless it is a bonus, gets a third, so it is not frozen mid-topple.
-			var vertical = Mathf.Abs(transform.localRotation.eulerAngles.z) < 1f;
+			var vertical = Mathf.Abs(Mathf.DeltaAngle(0f, transform.localRotation.eulerAngles.z)) < 1f;
 			if(vertical)
 				correction *= 2f;
 			else if(count < 2 && !isBonus)
@@ -222,9 +224,9 @@ public class ShapeController : MonoBehaviour
 				{
 					if(rotations.Count - 2 - i >= 0)
 					{
-						// DeltaAngle is signed and only values above maxRotation are kept, so only
-						// rotation in the positive direction counts toward the limit.
-						float rotation = Mathf.DeltaAngle(rotations[rotations.Count - 2 - i], rotations[rotations.Count-1]);
+						// DeltaAngle is signed, so its size counts toward the limit in either
+						// direction.
+						float rotation = Mathf.Abs(Mathf.DeltaAngle(rotations[rotations.Count - 2 - i], rotations[rotations.Count-1]));
 						if(rotation > maxRotation)
 							maxRotation = rotation;
 					}
@@ -431,9 +433,8 @@ public class ShapeController : MonoBehaviour
 		shapePic.DOKill();
 		if(special)
 		{
-			// Both special tweens use the same 0.7 s delay and duration, so they run at the same
-			// time rather than in sequence.
-			shapePic.DOColor(Color.white - new Color(colorDiff, colorDiff, colorDiff), 0.7f).SetDelay(0.7f).SetEase(Ease.Linear);
+			// Darkens for 0.7 s, then returns to white over the next 0.7 s.
+			shapePic.DOColor(Color.white - new Color(colorDiff, colorDiff, colorDiff), 0.7f).SetEase(Ease.Linear);
 			shapePic.DOColor(Color.white, 0.7f).SetDelay(0.7f).SetEase(Ease.Linear);
 		}
 		else

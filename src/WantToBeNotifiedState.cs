@@ -19,6 +19,7 @@ public class WantToBeNotifiedState : DNGameState
     {
         buttonYes.SetHandler(OnYesTouch);
         buttonNo.SetHandler(OnNoTouch);
+        buttonClose.SetHandler(OnCloseTouch);
         // A one-shot timer enables closing after 0.75 seconds so the intro tweens can play out.
         AddGameObject(new DNTimer(delegate () { showed = true; }, 0.75f, 1));
         GameData.GetInstance().OnShowAskPermissionForNotify();

@@ -38,10 +38,9 @@ namespace Tests
             Assert.Contains("* ad shown: interstitial", Lost(game));
         }
 
-        [Fact]
-        public void ContinueOfferAfterThreeLandedShapesGoesOnWithTheAdOrEndsWhenClosed()
+        /// <summary>Three landed shapes, then misses until the continue offer shows; returns the tower's count before the lost shape.</summary>
+        static int ReachContinueOffer(Game game)
         {
-            using var game = new Game(Game.AfterFirstGame());
             game.StartRun();
             for (int i = 0; i < 3; i++) game.Drop();
             dynamic tower = Game.Field(game.Static("PlayState", "GetInstance"), "allObjects");
@@ -53,6 +52,15 @@ namespace Tests
                 for (int k = 0; k < 12 && game.States() == "PlayState"; k++) game.Do("wait 0.5");
             }
             Assert.Equal("PlayState > ContinueForAdsState", game.States());
+            return landed;
+        }
+
+        [Fact]
+        public void ContinueOfferAfterThreeLandedShapesGoesOnWithTheAdOrEndsWhenClosed()
+        {
+            using var game = new Game(Game.AfterFirstGame());
+            int landed = ReachContinueOffer(game);
+            dynamic tower = Game.Field(game.Static("PlayState", "GetInstance"), "allObjects");
             Assert.Contains("* ad shown: rewarded video", game.Do("tap 0 0", "wait 1"));
             Assert.Equal("PlayState", game.States());
             // The lost shape is gone; the revive drops a bonus balk on the tower.
@@ -60,6 +68,16 @@ namespace Tests
             Assert.StartsWith("bonus_balk", (string)tower[landed].name);
             game.Do("wait 2");
             game.Miss();
+            Assert.Equal("PlayState > LoseState", game.States());
+        }
+
+        [Fact]
+        public void ContinueAdClosedBeforeItsEndLosesTheRun()
+        {
+            using var game = new Game(Game.AfterFirstGame());
+            ReachContinueOffer(game);
+            game.Type("MoPub").GetMethod("CloseNextRewardedVideoEarly").Invoke(null, null);
+            Assert.Contains("* ad shown: rewarded video, closed before the end", game.Do("tap 0 0", "wait 5"));
             Assert.Equal("PlayState > LoseState", game.States());
         }
 

@@ -67,6 +67,7 @@ namespace Tests
         [Theory]
         [InlineData("buttonYes", true)]
         [InlineData("buttonNo", false)]
+        [InlineData("buttonClose", false)]
         public void AllThreeDailiesGiveTheBoosterRewardAndAskAboutTheReminder(string answer, bool scheduled)
         {
             using var game = new Game(Game.AfterFirstGame(g =>
@@ -87,6 +88,15 @@ namespace Tests
             var printed = game.Do("wait 1", "tap " + answer, "wait 1");
             Assert.Equal(scheduled, printed.Contains("* notification scheduled"));
             Assert.Equal("SelectChallengeState", game.States());
+        }
+
+        [Fact]
+        public void TouchDuringTheOpeningSlideLeavesTheListScrollable()
+        {
+            using var game = new Game(Game.AfterFirstGame());
+            game.Do("tap buttonChallenges", "wait 0.5", "press 0 0", "move 0 50", "release 0 50", "wait 1");
+            Assert.Equal("SelectChallengeState", game.States());
+            Assert.False((bool)Game.Field(game.Static("DNStateManager", "GetInstance").GetTopState(), "showing"));
         }
 
         [Fact]

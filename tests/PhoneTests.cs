@@ -66,6 +66,24 @@ namespace Tests
             }
         }
 
+        [Theory]
+        [InlineData("ja-JP", "buttonCharacters", "character_button(Clone) 5", "descriptionText: アップグレードを3個購入する。")]
+        [InlineData("zh-TW", "buttonChallenges", "challenge_button(Clone) 1", "達到[0-9]+的高度")]
+        public void TranslatedGoalsShowTheirNumbers(string culture, string screen, string button, string text)
+        {
+            var before = CultureInfo.CurrentUICulture;
+            CultureInfo.CurrentUICulture = new CultureInfo(culture);
+            try
+            {
+                using var game = new Game(Game.AfterFirstGame());
+                Assert.Matches(text, game.Do("tap " + screen, "wait 1", "tap " + button, "wait 0.5", "screen"));
+            }
+            finally
+            {
+                CultureInfo.CurrentUICulture = before;
+            }
+        }
+
         [Fact]
         public void HoldingASlowsTheStatesToAFifth()
         {

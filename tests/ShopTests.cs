@@ -50,7 +50,7 @@ namespace Tests
             Assert.True((bool)game.Data.IsVibrationEnabled());
             game.Do("tap 300 0", "wait 1");
             Assert.Equal("PlayState > MainMenuState", game.States());
-            game.Do("tap buttonOptions", "wait 1", "key escape", "wait 1");
+            game.Do("tap buttonOptions", "wait 1", "key escape", "key escape", "wait 1");
             Assert.Equal("PlayState > MainMenuState", game.States());
             var options = Game.Field(game.Type("MainMenuState").GetField("g_instance").GetValue(null), "buttonOptions").transform;
             Assert.Equal(0f, (float)options.localPosition.z, 3);

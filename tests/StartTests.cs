@@ -26,6 +26,21 @@ namespace Tests
         }
 
         [Fact]
+        public void SaveThatCannotBeReadIsNotOverwrittenByAFreshGame()
+        {
+            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            var file = System.IO.Path.Combine(folder, "tower21.secret");
+            System.IO.File.WriteAllText(file, "not a save");
+            using var game = new Game(folder);
+            game.StartRun();
+            game.Drop();
+            game.Drop(480, 8);
+            Assert.Equal("PlayState > LoseState", game.States());
+            Assert.Equal("not a save", System.IO.File.ReadAllText(file));
+        }
+
+        [Fact]
         public void MenuOverPlayStateAndBackKeyOpensAndClosesTheQuitDialog()
         {
             using var game = new Game();

@@ -210,6 +210,13 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
 
+        /// <summary>Calls the named method, where it exists, on every script of this object and its children.</summary>
+        public void BroadcastMessage(string methodName)
+        {
+            foreach (var t in transform.SelfAndDescendants())
+                foreach (var c in t.gameObject.components.ToArray()) if (c is MonoBehaviour) EngineLoop.Send(c, methodName);
+        }
+
         internal override void DestroyNow()
         {
             if (destroyed) return;

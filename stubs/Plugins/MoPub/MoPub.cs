@@ -1,4 +1,5 @@
-// Stand-in for the MoPub ad network SDK: requested ads load at once, shown ads complete, a rewarded video rewards.
+// Stand-in for the MoPub ad network SDK: requested ads load at once, shown ads complete, a rewarded video rewards
+// (unless a test closes the next one early).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -34,6 +35,7 @@ public class MoPubManager
         onRewardedVideoReceivedRewardEvent?.Invoke(new RewardedVideoData { adUnitId = unit, label = "reward", amount = 1 });
         onRewardedVideoClosedEvent?.Invoke(unit);
     }
+    internal static void RewardedClosedEarly(string unit) { onRewardedVideoShownEvent?.Invoke(unit); onRewardedVideoClosedEvent?.Invoke(unit); }
 }
 
 public static class MoPub
@@ -42,6 +44,11 @@ public static class MoPub
 
     /// <summary>Whether a banner is on screen.</summary>
     public static bool bannerShown { get; private set; }
+
+    static bool closeNextRewardedVideoEarly;
+
+    /// <summary>A test's call: the next rewarded video is closed before its end and gives no reward.</summary>
+    public static void CloseNextRewardedVideoEarly() => closeNextRewardedVideoEarly = true;
 
     public static void loadBannerPluginsForAdUnits(string[] units) { }
     public static void loadInterstitialPluginsForAdUnits(string[] units) { }
@@ -88,6 +95,13 @@ public static class MoPub
     public static void showRewardedVideo(string adUnitId)
     {
         if (!loadedRewarded.Remove(adUnitId)) return;
+        if (closeNextRewardedVideoEarly)
+        {
+            closeNextRewardedVideoEarly = false;
+            StandIn.Record("ad shown: rewarded video, closed before the end");
+            MoPubManager.RewardedClosedEarly(adUnitId);
+            return;
+        }
         StandIn.Record("ad shown: rewarded video, watched to the end");
         MoPubManager.RewardedShown(adUnitId);
     }

@@ -1,4 +1,4 @@
-// Stand-in for PoolManager (PathologicalGames SpawnPool): pools real clones of its prefabs.
+// Stand-in for PoolManager (PathologicalGames SpawnPool): pools real clones of its prefabs and tells them when they are despawned.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -33,6 +33,7 @@ namespace PathologicalGames
         public void Despawn(Transform instance)
         {
             if (!spawned.Remove(instance)) return;
+            instance.BroadcastMessage("OnDespawned");
             instance.gameObject.SetActive(false);
             if (!idle.TryGetValue(instance.name, out var stack)) idle[instance.name] = stack = new Stack<Transform>();
             stack.Push(instance);

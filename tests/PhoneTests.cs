@@ -51,14 +51,20 @@ namespace Tests
         [InlineData("ru-RU", "tapToStartLabel: Коснитесь, чтобы играть")]
         [InlineData("pt-BR", "tapToStartLabel: Toca para jogar")]
         [InlineData("ko-KR", "tapToStartLabel: Tap to play")]
-        public void MenuSpeaksThePhonesLanguage(string culture, string text)
+        public void MenuSpeaksThePhonesLanguage(string culture, string text) => InCulture(culture, () =>
+        {
+            using var game = new Game();
+            Assert.Contains(text, game.Do("screen"));
+        });
+
+        /// <summary>Runs the test with the phone set to the culture's language.</summary>
+        static void InCulture(string culture, Action test)
         {
             var before = CultureInfo.CurrentUICulture;
             CultureInfo.CurrentUICulture = new CultureInfo(culture);
             try
             {
-                using var game = new Game();
-                Assert.Contains(text, game.Do("screen"));
+                test();
             }
             finally
             {
@@ -69,20 +75,11 @@ namespace Tests
         [Theory]
         [InlineData("ja-JP", "buttonCharacters", "character_button(Clone) 5", "descriptionText: アップグレードを3個購入する。")]
         [InlineData("zh-TW", "buttonChallenges", "challenge_button(Clone) 1", "達到[0-9]+的高度")]
-        public void TranslatedGoalsShowTheirNumbers(string culture, string screen, string button, string text)
+        public void TranslatedGoalsShowTheirNumbers(string culture, string screen, string button, string text) => InCulture(culture, () =>
         {
-            var before = CultureInfo.CurrentUICulture;
-            CultureInfo.CurrentUICulture = new CultureInfo(culture);
-            try
-            {
-                using var game = new Game(Game.AfterFirstGame());
-                Assert.Matches(text, game.Do("tap " + screen, "wait 1", "tap " + button, "wait 0.5", "screen"));
-            }
-            finally
-            {
-                CultureInfo.CurrentUICulture = before;
-            }
-        }
+            using var game = new Game(Game.AfterFirstGame());
+            Assert.Matches(text, game.Do("tap " + screen, "wait 1", "tap " + button, "wait 0.5", "screen"));
+        });
 
         [Fact]
         public void HoldingASlowsTheStatesToAFifth()

@@ -28,11 +28,13 @@ namespace Tests
         [Fact]
         public void SaveThatCannotBeReadIsNotOverwrittenByAFreshGame()
         {
-            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
-            System.IO.Directory.CreateDirectory(folder);
-            var file = System.IO.Path.Combine(folder, "tower21.secret");
-            System.IO.File.WriteAllText(file, "not a save");
-            using var game = new Game(folder);
+            string file = null;
+            using var game = new Game(beforeStart: g =>
+            {
+                System.IO.Directory.CreateDirectory(g.SaveFolder);
+                file = System.IO.Path.Combine(g.SaveFolder, "tower21.secret");
+                System.IO.File.WriteAllText(file, "not a save");
+            });
             game.StartRun();
             game.Drop();
             game.Drop(480, 8);

@@ -29,13 +29,12 @@ public class MoPubManager
     internal static void InterstitialLoaded(string unit) => onInterstitialLoadedEvent?.Invoke(unit);
     internal static void InterstitialShown(string unit) { onInterstitialShownEvent?.Invoke(unit); onInterstitialDismissedEvent?.Invoke(unit); }
     internal static void RewardedLoaded(string unit) => onRewardedVideoLoadedEvent?.Invoke(unit);
-    internal static void RewardedShown(string unit)
+    internal static void RewardedShown(string unit, bool rewarded)
     {
         onRewardedVideoShownEvent?.Invoke(unit);
-        onRewardedVideoReceivedRewardEvent?.Invoke(new RewardedVideoData { adUnitId = unit, label = "reward", amount = 1 });
+        if (rewarded) onRewardedVideoReceivedRewardEvent?.Invoke(new RewardedVideoData { adUnitId = unit, label = "reward", amount = 1 });
         onRewardedVideoClosedEvent?.Invoke(unit);
     }
-    internal static void RewardedClosedEarly(string unit) { onRewardedVideoShownEvent?.Invoke(unit); onRewardedVideoClosedEvent?.Invoke(unit); }
 }
 
 public static class MoPub
@@ -95,14 +94,9 @@ public static class MoPub
     public static void showRewardedVideo(string adUnitId)
     {
         if (!loadedRewarded.Remove(adUnitId)) return;
-        if (closeNextRewardedVideoEarly)
-        {
-            closeNextRewardedVideoEarly = false;
-            StandIn.Record("ad shown: rewarded video, closed before the end");
-            MoPubManager.RewardedClosedEarly(adUnitId);
-            return;
-        }
-        StandIn.Record("ad shown: rewarded video, watched to the end");
-        MoPubManager.RewardedShown(adUnitId);
+        bool early = closeNextRewardedVideoEarly;
+        closeNextRewardedVideoEarly = false;
+        StandIn.Record("ad shown: rewarded video, " + (early ? "closed before the end" : "watched to the end"));
+        MoPubManager.RewardedShown(adUnitId, !early);
     }
 }

@@ -16,10 +16,6 @@ class AssetNames {
     public const string 	        PLUS_LABEL	                ="plus_label";
     public const string 	        CIRCLE	                    ="circle";
     public const string 	        RAY	                        ="ray";
-    /// <summary>
-    /// BlinkEffect passes this same string as a literal, so changing it here alone does not affect
-    /// that effect.
-    /// </summary>
     public const string 	        COIN_BLINK	                ="blink_coin";
     /// <summary>
     /// Values containing a slash are paths into a messages subfolder.

@@ -22,7 +22,7 @@ public class BackToChallengesTransitionState : DNGameState
     {
         // The shade is scaled to 1000 wide by the screen height, and alpha starts at 0 so the fade
         // has something to rise from.
-        SpriteRenderer shade = DNUtils.CreateSprite("white");
+        SpriteRenderer shade = DNUtils.CreateSprite(AssetNames.WHITE);
         shade.transform.localScale = new Vector3(1000 / shade.bounds.size.x, Constants.SCREEN_HEIGHT / shade.bounds.size.y);
         if (GameData.GetInstance().IsNightMode())
         {
@@ -50,7 +50,7 @@ public class BackToChallengesTransitionState : DNGameState
     /// </summary>
     private void OnEndShow()
     {
-        DNStateManager.GetInstance().ChangeState("prefabs/states/selectchallengestate");
+        DNStateManager.GetInstance().ChangeState(States.SELECT_CHALLENGE_STATE);
         // Finishing the list's tweens at once keeps it from animating while the shade fades out.
         SelectChallengeState.GetInstance().ComnpleteTweens();
         if (!completed)
@@ -58,7 +58,7 @@ public class BackToChallengesTransitionState : DNGameState
             // When a new character unlock is pending, no description is pushed.
             if (!GameData.GetInstance().CheckNewCharacterUnlocked())
             {
-                ChallengeDescriptionState descriptionState = DNStateManager.GetInstance().PushState("prefabs/states/challengedescriptionstate") as ChallengeDescriptionState;
+                ChallengeDescriptionState descriptionState = DNStateManager.GetInstance().PushState(States.CHALLENGE_DESCRIPTION_STATE) as ChallengeDescriptionState;
                 descriptionState.SetData(number, daily, challengeType);
                 descriptionState.CompleteAllShowGuiTweens();
             }
@@ -67,7 +67,7 @@ public class BackToChallengesTransitionState : DNGameState
         {
             if (allCompleted)
             {
-                DNStateManager.GetInstance().PushState("prefabs/states/dailychallengerewardstate");
+                DNStateManager.GetInstance().PushState(States.DAILY_CHALLENGE_REWARD_STATE);
             }
             else
             {
@@ -79,7 +79,7 @@ public class BackToChallengesTransitionState : DNGameState
                         // numbers 0 to 8 get a next one, 9 does not.
                         if (number < (new Challenges()).all.Length - 1)
                         {
-                            ChallengeDescriptionState descriptionState = DNStateManager.GetInstance().PushState("prefabs/states/challengedescriptionstate") as ChallengeDescriptionState;
+                            ChallengeDescriptionState descriptionState = DNStateManager.GetInstance().PushState(States.CHALLENGE_DESCRIPTION_STATE) as ChallengeDescriptionState;
                             descriptionState.SetData(number + 1, false, challengeType);
                             descriptionState.CompleteAllShowGuiTweens();
                         }

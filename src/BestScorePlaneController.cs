@@ -11,7 +11,7 @@ public class BestScorePlaneController : MonoBehaviour {
 	void Start () {
 		gameCamera = PlayState.GetInstance().GetGameCamera();
 		float maxWidth = 450;
-		text.text = DNStringManager.GetInstance().GetString("NEW_BEST_SCORE");
+		text.text = DNStringManager.GetInstance().GetString(Strings.NEW_BEST_SCORE);
 		// Shrinks the localized label uniformly to fit 450 units. For example, a preferred width
 		// of 600 gives scale 0.75.
 		if(text.preferredWidth > maxWidth)

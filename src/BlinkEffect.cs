@@ -11,7 +11,7 @@ public class BlinkEffect
 	/// </summary>
 	public BlinkEffect(Transform layer, Vector3 pos, float scale) 
 	{
-		SpriteRenderer shining = DNUtils.CreateResource("blink_coin").GetComponent<SpriteRenderer>();
+		SpriteRenderer shining = DNUtils.CreateResource(AssetNames.COIN_BLINK).GetComponent<SpriteRenderer>();
 		shining.transform.SetParent(layer);
 		shining.transform.localPosition = pos;
 		shining.transform.localScale = Vector3.zero;

@@ -63,7 +63,7 @@ public class BoostersShopState : DNGameState
 			// balance never goes below zero here.
 			GameData.GetInstance().AddBoosters(0, 1, 0);
 			GameData.GetInstance().AddCoins(-DROP_COST);
-			DNSoundManager.GetInstance().PlaySound("buy_upgrade", 1f);
+			DNSoundManager.GetInstance().PlaySound(Sounds.BUY_UPGRADE, 1f);
 			// The old balance is rebuilt by adding the cost back to the new one, e.g. 100 coins
 			// minus 30 animates from 100 to 70.
 			AnimateCoinsTo(GameData.GetInstance().GetCoins() + DROP_COST, GameData.GetInstance().GetCoins());
@@ -82,7 +82,7 @@ public class BoostersShopState : DNGameState
 		{
 			GameData.GetInstance().AddBoosters(0, 0, 1);
 			GameData.GetInstance().AddCoins(-ROTATE_COST);
-			DNSoundManager.GetInstance().PlaySound("buy_upgrade", 1f);
+			DNSoundManager.GetInstance().PlaySound(Sounds.BUY_UPGRADE, 1f);
 			AnimateCoinsTo(GameData.GetInstance().GetCoins() + ROTATE_COST, GameData.GetInstance().GetCoins());
 			UpdateCount();
 			GameData.GetInstance().Save();
@@ -99,7 +99,7 @@ public class BoostersShopState : DNGameState
 		{
 			GameData.GetInstance().AddBoosters(1, 0, 0);
 			GameData.GetInstance().AddCoins(-RAINBOW_COST);
-			DNSoundManager.GetInstance().PlaySound("buy_upgrade", 1f);
+			DNSoundManager.GetInstance().PlaySound(Sounds.BUY_UPGRADE, 1f);
 			AnimateCoinsTo(GameData.GetInstance().GetCoins() + RAINBOW_COST, GameData.GetInstance().GetCoins());
 			UpdateCount();
 			GameData.GetInstance().Save();
@@ -161,7 +161,7 @@ public class BoostersShopState : DNGameState
 
 	void OnStarsShopTouch()
 	{
-		DNSoundManager.GetInstance().PlaySound("click", 1f);
+		DNSoundManager.GetInstance().PlaySound(Sounds.CLICK, 1f);
 		DNStateManager.GetInstance().PushState<MainMenuToStarsShopTransitionState>().FromBoosters();
 	}
 }

@@ -106,7 +106,7 @@ public class ChallengeButton: DNButtonBase
 		// drag. The sound plays only when a callback is set.
 		if(selected && HitTestSmart(pos) && Vector2.Distance(pos,mouseDownPos) < 30) {
 			if (callback != null) {
-            	DNSoundManager.GetInstance().PlaySound("click", 1);
+            	DNSoundManager.GetInstance().PlaySound(Sounds.CLICK, 1);
 				callback();
 			}
 			Select(false);

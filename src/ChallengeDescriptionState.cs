@@ -27,7 +27,7 @@ public class ChallengeDescriptionState : DNGameState {
 		this.challengeType = challenge_type;
 		
 		// Number is zero-based, so challenge 0 is shown as 1.
-		header.text = DNStringManager.GetInstance().GetString("CHALLENGE") + " " + (number + 1);
+		header.text = DNStringManager.GetInstance().GetString(Strings.CHALLENGE) + " " + (number + 1);
 
 		// Shrinks headers wider than 500 to fit, e.g. width 625 gives scale 0.8.
 		if(header.preferredWidth > 500)

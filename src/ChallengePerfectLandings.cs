@@ -15,8 +15,8 @@ public class ChallengePerfectLandings : ChallengeBase
 		this.goal = goal;
 		this.height = height;
 
-		descriptionText = DNStringManager.GetInstance().GetString("CHALLENGE_REACH_GOAL").Replace("%", PlayState.HeightToScore(height).ToString());
-		descriptionText += "\n" + DNStringManager.GetInstance().GetString("CHALLENGE_PERFECT_LANDINGS").Replace("%", goal.ToString());
+		descriptionText = DNStringManager.GetInstance().GetString(Strings.CHALLENGE_REACH_GOAL).Replace("%", PlayState.HeightToScore(height).ToString());
+		descriptionText += "\n" + DNStringManager.GetInstance().GetString(Strings.CHALLENGE_CONDITION_PERFECT_LANDINGS).Replace("%", goal.ToString());
 	}
 
 	/// <summary>

@@ -14,9 +14,9 @@ public class ChallengePerfectLandingsRock : ChallengeBase
 		this.goal = goal;
 		this.height = height;
 
-		descriptionText = DNStringManager.GetInstance().GetString("CHALLENGE_REACH_GOAL").Replace("%", PlayState.HeightToScore(height).ToString());
-		descriptionText += "\n" + DNStringManager.GetInstance().GetString("CHALLENGE_PERFECT_LANDINGS").Replace("%", goal.ToString());
-		descriptionText += "\n" + DNStringManager.GetInstance().GetString("CHALLENGE_CONDITION_ROCK");
+		descriptionText = DNStringManager.GetInstance().GetString(Strings.CHALLENGE_REACH_GOAL).Replace("%", PlayState.HeightToScore(height).ToString());
+		descriptionText += "\n" + DNStringManager.GetInstance().GetString(Strings.CHALLENGE_CONDITION_PERFECT_LANDINGS).Replace("%", goal.ToString());
+		descriptionText += "\n" + DNStringManager.GetInstance().GetString(Strings.CHALLENGE_CONDITION_ROCK);
 	}
 
 	/// <summary>

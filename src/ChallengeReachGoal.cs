@@ -11,7 +11,7 @@ public class ChallengeReachGoal : ChallengeBase
 	public ChallengeReachGoal(float goal)
 	{
 		goalHeight = goal;
-		descriptionText = DNStringManager.GetInstance().GetString("CHALLENGE_REACH_GOAL").Replace("%", PlayState.HeightToScore(goal).ToString());
+		descriptionText = DNStringManager.GetInstance().GetString(Strings.CHALLENGE_REACH_GOAL).Replace("%", PlayState.HeightToScore(goal).ToString());
 	}
 
 	/// <summary>

@@ -13,8 +13,8 @@ public class ChallengeReachGoalLimitedFigures : ChallengeBase
 	{
 		goalHeight = goal;
 		this.limit = limit;
-		descriptionText = DNStringManager.GetInstance().GetString("CHALLENGE_REACH_GOAL").Replace("%", PlayState.HeightToScore(goal).ToString());
-		descriptionText += "\n" + DNStringManager.GetInstance().GetString("CHALLENGE_CONDITION_FIGURES_LIMITED").Replace ("%", limit.ToString());
+		descriptionText = DNStringManager.GetInstance().GetString(Strings.CHALLENGE_REACH_GOAL).Replace("%", PlayState.HeightToScore(goal).ToString());
+		descriptionText += "\n" + DNStringManager.GetInstance().GetString(Strings.CHALLENGE_CONDITION_FIGURES_LIMITED).Replace ("%", limit.ToString());
 	}
 
 	/// <summary>

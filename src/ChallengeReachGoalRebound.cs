@@ -11,8 +11,8 @@ public class ChallengeReachGoalRebound : ChallengeBase
 	public ChallengeReachGoalRebound(float goal)
 	{
 		goalHeight = goal;
-		descriptionText = DNStringManager.GetInstance().GetString("CHALLENGE_REACH_GOAL").Replace("%", PlayState.HeightToScore(goal).ToString());
-		descriptionText += "\n" + DNStringManager.GetInstance().GetString("CHALLENGE_CONDITION_REBOUND");
+		descriptionText = DNStringManager.GetInstance().GetString(Strings.CHALLENGE_REACH_GOAL).Replace("%", PlayState.HeightToScore(goal).ToString());
+		descriptionText += "\n" + DNStringManager.GetInstance().GetString(Strings.CHALLENGE_CONDITION_REBOUND);
 	}
 
 	/// <summary>

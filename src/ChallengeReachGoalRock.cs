@@ -13,8 +13,8 @@ public class ChallengeReachGoalRock : ChallengeBase
 	{
 		goalHeight = goal;
 		rockValue = rock_value;
-		descriptionText = DNStringManager.GetInstance().GetString("CHALLENGE_REACH_GOAL").Replace("%", PlayState.HeightToScore(goal).ToString());
-		descriptionText += "\n" + DNStringManager.GetInstance().GetString("CHALLENGE_CONDITION_ROCK");
+		descriptionText = DNStringManager.GetInstance().GetString(Strings.CHALLENGE_REACH_GOAL).Replace("%", PlayState.HeightToScore(goal).ToString());
+		descriptionText += "\n" + DNStringManager.GetInstance().GetString(Strings.CHALLENGE_CONDITION_ROCK);
 	}
 
 	/// <summary>

@@ -14,9 +14,9 @@ public class ChallengeReachGoalRockRebound : ChallengeBase
 	{
 		goalHeight = goal;
 		rockValue = rock_value;
-		descriptionText = DNStringManager.GetInstance().GetString("CHALLENGE_REACH_GOAL").Replace("%", PlayState.HeightToScore(goal).ToString());
-		descriptionText += "\n" + DNStringManager.GetInstance().GetString("CHALLENGE_CONDITION_ROCK");
-		descriptionText += "\n" + DNStringManager.GetInstance().GetString("CHALLENGE_CONDITION_REBOUND");
+		descriptionText = DNStringManager.GetInstance().GetString(Strings.CHALLENGE_REACH_GOAL).Replace("%", PlayState.HeightToScore(goal).ToString());
+		descriptionText += "\n" + DNStringManager.GetInstance().GetString(Strings.CHALLENGE_CONDITION_ROCK);
+		descriptionText += "\n" + DNStringManager.GetInstance().GetString(Strings.CHALLENGE_CONDITION_REBOUND);
 	}
 
 	public override ChallengeResult ReportAction(ChallengeAction action, int data)

@@ -11,8 +11,8 @@ public class ChallengeReachGoalRotate : ChallengeBase
 	public ChallengeReachGoalRotate(float goal)
 	{
 		goalHeight = goal;
-		descriptionText = DNStringManager.GetInstance().GetString("CHALLENGE_REACH_GOAL").Replace("%", PlayState.HeightToScore(goal).ToString());
-		descriptionText += "\n" + DNStringManager.GetInstance().GetString("CHALLENGE_CONDITION_ROTATION");
+		descriptionText = DNStringManager.GetInstance().GetString(Strings.CHALLENGE_REACH_GOAL).Replace("%", PlayState.HeightToScore(goal).ToString());
+		descriptionText += "\n" + DNStringManager.GetInstance().GetString(Strings.CHALLENGE_CONDITION_ROTATION);
 	}
 
 	/// <summary>

@@ -14,8 +14,8 @@ public class ChallengeUseAtLeastShapes : ChallengeBase
 		figuresCount = figures_count;
 		this.height = height;
 
-		descriptionText = DNStringManager.GetInstance().GetString("CHALLENGE_REACH_GOAL").Replace("%", PlayState.HeightToScore(height).ToString());
-		descriptionText += "\n" + DNStringManager.GetInstance().GetString("CHALLENGE_CONDITION_MIN_FIGURES").Replace("%", figuresCount.ToString());
+		descriptionText = DNStringManager.GetInstance().GetString(Strings.CHALLENGE_REACH_GOAL).Replace("%", PlayState.HeightToScore(height).ToString());
+		descriptionText += "\n" + DNStringManager.GetInstance().GetString(Strings.CHALLENGE_CONDITION_MIN_FIGURES).Replace("%", figuresCount.ToString());
 	}
 
 	/// <summary>

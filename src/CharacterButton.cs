@@ -89,7 +89,7 @@ public class CharacterButton : DNButtonBase {
         // units of travel.
         if (selected && HitTestSmart(pos) && Vector2.Distance(pos, mouseDownPos) < 30) {
             if (callback != null) {
-                DNSoundManager.GetInstance().PlaySound("click");
+                DNSoundManager.GetInstance().PlaySound(Sounds.CLICK);
                 callback();
             }
             Select(false);

@@ -19,7 +19,7 @@ public class CharacterChallengeCompleteChallenge : CharacterChallengeBase {
     public CharacterChallengeCompleteChallenge(int goal) {
         this.goal = goal;
         // Each "%" in the localized string is replaced with the goal.
-        descriptionText = DNStringManager.GetInstance().GetString("CHARACTER_CHALLENGE_CHALLENGES").Replace("%", goal.ToString());
+        descriptionText = DNStringManager.GetInstance().GetString(Strings.CHARACTER_CHALLENGE_CHALLENGES).Replace("%", goal.ToString());
     }
     public override void ReportAction(CharacterChallengeAction action, int data) {
         // data is compared as a running total against goal, not added to a count here.
@@ -35,7 +35,7 @@ public class CharacterChallengeHeight : CharacterChallengeBase {
     int goal;
     public CharacterChallengeHeight(int goal) {
         this.goal = goal;
-        descriptionText = DNStringManager.GetInstance().GetString("CHARACTER_CHALLENGE_HEIGHT").Replace("%", goal.ToString());
+        descriptionText = DNStringManager.GetInstance().GetString(Strings.CHARACTER_CHALLENGE_HEIGHT).Replace("%", goal.ToString());
     }
     public override void ReportAction(CharacterChallengeAction action, int data) {
         if (action == CharacterChallengeAction.height && data >= goal) Complete();
@@ -51,7 +51,7 @@ public class CharacterChallengePerfectLandings : CharacterChallengeBase {
     int inARow;
     public CharacterChallengePerfectLandings(int goal) {
         this.goal = goal;
-        descriptionText = DNStringManager.GetInstance().GetString("CHARACTER_CHALLENGE_PERFECT_LANDINGS").Replace("%", goal.ToString());
+        descriptionText = DNStringManager.GetInstance().GetString(Strings.CHARACTER_CHALLENGE_PERFECT_LANDINGS).Replace("%", goal.ToString());
     }
     public override void ReportAction(CharacterChallengeAction action, int data) {
         if (action == CharacterChallengeAction.nonPerfectLand || action == CharacterChallengeAction.startRound) {
@@ -74,7 +74,7 @@ public class CharacterChallengePlayChallenge : CharacterChallengeBase {
     int goal;
     public CharacterChallengePlayChallenge(int goal) {
         this.goal = goal;
-        descriptionText = DNStringManager.GetInstance().GetString("CHARACTER_CHALLENGE_PLAY_CHALLENGE").Replace("%", goal.ToString());
+        descriptionText = DNStringManager.GetInstance().GetString(Strings.CHARACTER_CHALLENGE_PLAY_CHALLENGE).Replace("%", goal.ToString());
     }
     public override void ReportAction(CharacterChallengeAction action, int data) {
         if (action == CharacterChallengeAction.playChallenge && data >= goal) Complete();
@@ -89,7 +89,7 @@ public class CharacterChallengePlayEndlessMode : CharacterChallengeBase {
     int goal;
     public CharacterChallengePlayEndlessMode(int goal) {
         this.goal = goal;
-        descriptionText = DNStringManager.GetInstance().GetString("CHARACTER_CHALLENGE_ENDLESS_MODE").Replace("%", goal.ToString());
+        descriptionText = DNStringManager.GetInstance().GetString(Strings.CHARACTER_CHALLENGE_ENDLESS_MODE).Replace("%", goal.ToString());
     }
     public override void ReportAction(CharacterChallengeAction action, int data) {
         if (action == CharacterChallengeAction.endGameInEndlessMode && data >= goal) Complete();
@@ -104,7 +104,7 @@ public class CharacterChallengeUpgrades : CharacterChallengeBase {
     int goal;
     public CharacterChallengeUpgrades(int goal) {
         this.goal = goal;
-        descriptionText = DNStringManager.GetInstance().GetString("CHARACTER_CHALLENGE_UPGRADES").Replace("%", goal.ToString());
+        descriptionText = DNStringManager.GetInstance().GetString(Strings.CHARACTER_CHALLENGE_UPGRADES).Replace("%", goal.ToString());
     }
     public override void ReportAction(CharacterChallengeAction action, int data) {
         if (action == CharacterChallengeAction.buyUpgrade && data >= goal) Complete();

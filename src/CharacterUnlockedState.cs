@@ -24,9 +24,9 @@ public class CharacterUnlockedState : DNGameState {
 		AddGameObject(new DNTimer(()=>
 			{
 				showed = true;
-				DNSoundManager.GetInstance().PlaySound("correct_" + 1, 0.6f);
-				DNSoundManager.GetInstance().PlaySound("correct_" + 3, 0.6f);
-				DNSoundManager.GetInstance().PlaySound("correct_" + 5, 0.6f);
+				DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 1, 0.6f);
+				DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 3, 0.6f);
+				DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 5, 0.6f);
 			}, 0.75f, 1));
 	}
 

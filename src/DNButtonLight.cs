@@ -38,7 +38,7 @@ public class DNButtonLight : DNButtonBase
         if(HitTestSmart(pos))
         {
             ToggleNightMode();
-            DNSoundManager.GetInstance().PlaySound("click", 1f);
+            DNSoundManager.GetInstance().PlaySound(Sounds.CLICK, 1f);
             return true;
         }
         else

@@ -75,7 +75,7 @@ public class DNButtonSound : DNButtonBase
             // it is heard even when the press turns sound off.
             if (callback != null)
             {
-                DNSoundManager.GetInstance().PlaySound("click", 1f);
+                DNSoundManager.GetInstance().PlaySound(Sounds.CLICK, 1f);
                 callback();
             }
             ToggleSound();

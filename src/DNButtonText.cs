@@ -36,7 +36,7 @@ public class DNButtonText : DNButtonBase
         {
             if (callback != null)
             {
-                DNSoundManager.GetInstance().PlaySound("click", 1f);
+                DNSoundManager.GetInstance().PlaySound(Sounds.CLICK, 1f);
                 callback();
             }
             Select(false);

@@ -38,7 +38,7 @@ public class DNButtonUpDownColoredSprite : DNButtonBase
         {
             if (callback != null)
             {
-                DNSoundManager.GetInstance().PlaySound("click", 1f);
+                DNSoundManager.GetInstance().PlaySound(Sounds.CLICK, 1f);
                 callback();
             }
             Select(false);

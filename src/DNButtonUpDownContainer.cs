@@ -55,7 +55,7 @@ public class DNButtonUpDownContainer : DNButtonBase
         {
             if (callback != null)
             {
-                DNSoundManager.GetInstance().PlaySound("click", 1f);
+                DNSoundManager.GetInstance().PlaySound(Sounds.CLICK, 1f);
                 callback();
             }
             Select(false);

@@ -40,7 +40,7 @@ public class DNButtonUpDownText : DNButtonBase
         {
             if (callback != null)
             {
-                DNSoundManager.GetInstance().PlaySound("click", 1f);
+                DNSoundManager.GetInstance().PlaySound(Sounds.CLICK, 1f);
                 callback();
             }
             Select(false);

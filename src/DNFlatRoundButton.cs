@@ -10,7 +10,7 @@ public class DNFlatRoundButton : DNButtonBase {
 	{
 		if (HitTestSmart(pos)) {
 			// The click sound plays before the callback and only on a hit.
-			DNSoundManager.GetInstance().PlaySound("click");
+			DNSoundManager.GetInstance().PlaySound(Sounds.CLICK);
 
 			if (callback != null) {
 				callback();

@@ -43,7 +43,7 @@ public class DNSoundManager : MonoBehaviour
         // this frame.
         soundPlayedThisFrame.Add (sound_name);
 
-        GameObject obj = DNUtils.CreateResource ("empty_object");
+        GameObject obj = DNUtils.CreateResource (AssetNames.EMPTY_OBJECT);
         obj.transform.SetParent( transform );
 
 		AudioSource audio = obj.AddComponent<AudioSource>();

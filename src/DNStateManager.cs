@@ -51,8 +51,8 @@ public class DNStateManager : MonoBehaviour {
         GameData.GetInstance().SetNightMode(GameData.GetInstance().IsNightMode());
 
         // The main menu is pushed after the play state so it sits on top and receives input first.
-        PushState ("prefabs/states/playstate");
-		PushState ("prefabs/states/mainmenustate");
+        PushState (States.PLAY_STATE);
+		PushState (States.MAIN_MENU_STATE);
 
         GameData.GetInstance().CheckDaylyReward();
         AdsManger.GetInstance().ShowBanner();

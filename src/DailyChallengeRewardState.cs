@@ -51,13 +51,13 @@ public class DailyChallengeRewardState : DNGameState
 		// Three one-shot timers play rising chimes at 0.9, 1.2 and 1.5 s after Init.
 		AddGameObject(new DNTimer(() =>
 		{
-			DNSoundManager.GetInstance().PlaySound("correct_" + 1, 1.0f); }, 0.9f, 1));
+			DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 1, 1.0f); }, 0.9f, 1));
 		AddGameObject(new DNTimer(() =>
 		{
-			DNSoundManager.GetInstance().PlaySound("correct_" + 3, 1.0f); }, 1.2f, 1));
+			DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 3, 1.0f); }, 1.2f, 1));
 		AddGameObject(new DNTimer(() =>
 		{
-			DNSoundManager.GetInstance().PlaySound("correct_" + 5, 1.0f); }, 1.5f, 1));
+			DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 5, 1.0f); }, 1.5f, 1));
     }
 
     void OnCloseTouch()
@@ -88,7 +88,7 @@ public class DailyChallengeRewardState : DNGameState
 
         if (GameData.GetInstance().NeedAskPermissionForNotify())
         {
-            DNStateManager.GetInstance().PushState("prefabs/states/wanttobenotifiedstate");
+            DNStateManager.GetInstance().PushState(States.WANT_TO_BE_NOTIFIED_STATE);
         }
         else 
         {

@@ -17,7 +17,7 @@ public class DescriptionToChallengeTransitionState : DNGameState
 
     public override void Init()
     {
-        SpriteRenderer shade = DNUtils.CreateSprite("white");
+        SpriteRenderer shade = DNUtils.CreateSprite(AssetNames.WHITE);
         shade.transform.localScale = new Vector3(1000 / shade.bounds.size.x, Constants.SCREEN_HEIGHT / shade.bounds.size.y);
         if (GameData.GetInstance().IsNightMode())
         {
@@ -43,7 +43,7 @@ public class DescriptionToChallengeTransitionState : DNGameState
 
     private void OnEndShow()
     {
-        DNStateManager.GetInstance().ChangeState("prefabs/states/playstate");
+        DNStateManager.GetInstance().ChangeState(States.PLAY_STATE);
         // The challenge is configured before RunGame, so the game starts with its settings.
         PlayState.GetInstance().RunChallenge(number, dayly, challengeType);
         PlayState.GetInstance().RunGame();

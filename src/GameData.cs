@@ -648,7 +648,7 @@ public class GameData
 			if(ch.IsCompleted() && !IsCharacterUnlocked(i, false))
 			{
 				UnlockNewCharacter(i, false);
-				CharacterUnlockedState state = DNStateManager.GetInstance().PushState("prefabs/states/characterunlockstate") as CharacterUnlockedState;
+				CharacterUnlockedState state = DNStateManager.GetInstance().PushState(States.CHARACTER_UNLOCK_STATE) as CharacterUnlockedState;
 				state.SetNumber(i);
 				return true;
 			}
@@ -817,7 +817,7 @@ public class GameData
 		// 2 taken, reward index 2 is shown. Nothing is offered before the first finished game.
 		if(data.visitDaysInARow >= data.dailyRewards+1)
 		{
-			DailyRewardState state = DNStateManager.GetInstance().PushState("prefabs/states/dailyrewardstate") as DailyRewardState;
+			DailyRewardState state = DNStateManager.GetInstance().PushState(States.DAILY_REWARD_STATE) as DailyRewardState;
 			state.SetNumber(data.dailyRewards);
 		}
 	}

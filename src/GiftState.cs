@@ -41,12 +41,12 @@ public class GiftState : DNGameState
         // states beneath.
         STATE_Z = DNStateManager.GetInstance().GetTopStateZ();
 
-        shadow = DNUtils.CreateResource("white").GetComponent<SpriteRenderer>();
+        shadow = DNUtils.CreateResource(AssetNames.WHITE).GetComponent<SpriteRenderer>();
         shadow.transform.localScale = new Vector3(2.5f, 0.3125f);
         shadow.transform.position   = new Vector3(0, -125, -0.12f - STATE_Z);
         shadow.color = new Color(0, 0, 0, 0.2f);
 
-        box = DNUtils.CreateResource("gift_box").GetComponent<SpriteRenderer>();
+        box = DNUtils.CreateResource(AssetNames.GIFT_BOX).GetComponent<SpriteRenderer>();
         box.transform.localScale = Vector3.one * 1.5f;
         box.transform.position   = new Vector3(0, Constants.SCREEN_HEIGHT / 2f, -0.15f - STATE_Z);
         box.color = new Color(1, 1, 1, 0);
@@ -59,7 +59,7 @@ public class GiftState : DNGameState
             state = STATE_SHOWED;
         });
 
-        plusLabel = DNUtils.CreateResource("plus_label");
+        plusLabel = DNUtils.CreateResource(AssetNames.PLUS_LABEL);
         plusLabel.transform.SetParent(transform);
         plusLabel.transform.localPosition = new Vector3(0, 0, -0.3f - STATE_Z);
 
@@ -149,7 +149,7 @@ public class GiftState : DNGameState
         // coins.Count so that FINISHED is reached.
         for (int i = 0; i < 15; i++)
         {
-            GameObject gem = DNUtils.CreateResource("coin_menu");
+            GameObject gem = DNUtils.CreateResource(AssetNames.COIN_MENU);
 
             gem.transform.position = new Vector3(box.transform.position.x, box.transform.position.y, 8.5f - STATE_Z);
 

@@ -145,7 +145,7 @@ public class LoseState : DNGameState
         shader.SetActive(false);
 
         NativeShare.GetInstance().DoScreenshot(new List<Camera>());
-        NativeShare.GetInstance().ShareScreenshotWithText(DNStringManager.GetInstance().GetString("SHARE_NEW_BEST_MESSAGE").Replace("%", scoreLabel.text) + "\n" + Constants.IOS_DOWNLOAD_URL + "\n" + Constants.ANDROID_DOWNLOAD_URL);
+        NativeShare.GetInstance().ShareScreenshotWithText(DNStringManager.GetInstance().GetString(Strings.SHARE_NEW_BEST_MESSAGE).Replace("%", scoreLabel.text) + "\n" + Constants.IOS_DOWNLOAD_URL + "\n" + Constants.ANDROID_DOWNLOAD_URL);
 
         buttonShare.gameObject.SetActive(true);
         buttonNoAds.gameObject.SetActive(!VoodooSauce.IsPremium());

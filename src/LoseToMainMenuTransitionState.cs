@@ -14,7 +14,7 @@ public class LoseToMainMenuTransitionState : DNGameState
     
     public override void Init()
     {
-        SpriteRenderer shade = DNUtils.CreateSprite("white");
+        SpriteRenderer shade = DNUtils.CreateSprite(AssetNames.WHITE);
         shade.transform.localScale = new Vector3(1000 / shade.bounds.size.x, Constants.SCREEN_HEIGHT / shade.bounds.size.y);
         if (GameData.GetInstance().IsNightMode())
         {
@@ -31,8 +31,8 @@ public class LoseToMainMenuTransitionState : DNGameState
     private void OnEndShow()
     {
         // Play state is replaced first so the main menu pushed next is drawn over a fresh game.
-        DNStateManager.GetInstance().ChangeState("prefabs/states/playstate");
-        DNStateManager.GetInstance().PushState("prefabs/states/mainmenustate");
+        DNStateManager.GetInstance().ChangeState(States.PLAY_STATE);
+        DNStateManager.GetInstance().PushState(States.MAIN_MENU_STATE);
         // Pushed last so the fade-out covers the menu as well.
         DNStateManager.GetInstance().PushState<ShadeOutState>();
     }

@@ -192,7 +192,7 @@ public class MainMenuState : DNGameState
     {
         if (GameData.GetInstance().CanBuyUpgrade())
         {
-            DNSoundManager.GetInstance().PlaySound("buy_upgrade", .6f);
+            DNSoundManager.GetInstance().PlaySound(Sounds.BUY_UPGRADE, .6f);
 
             // Buttons are disabled and transitionNow is set so a tap during the 0.6 s jump
             // animation cannot also start a run.
@@ -257,7 +257,7 @@ public class MainMenuState : DNGameState
 
     private void OnStarsShopTouch()
     {
-        DNSoundManager.GetInstance().PlaySound("click");
+        DNSoundManager.GetInstance().PlaySound(Sounds.CLICK);
         DNStateManager.GetInstance().PushState<MainMenuToStarsShopTransitionState>();
     }
 
@@ -270,7 +270,7 @@ public class MainMenuState : DNGameState
     {
         if (Constants.DEBUG_MODE)
         {
-            (DNStateManager.GetInstance().PushState("prefabs/states/dailyrewardstate") as DailyRewardState).SetNumber(2);
+            (DNStateManager.GetInstance().PushState(States.DAILY_REWARD_STATE) as DailyRewardState).SetNumber(2);
             return;
         }
 
@@ -279,7 +279,7 @@ public class MainMenuState : DNGameState
         // The z offset pulls the button forward while options is open. OptionsState reverses it
         // after rotating the button back by 90.
         buttonOptions.transform.localPosition += new Vector3(0, 0, -1);
-        DNStateManager.GetInstance().PushState("prefabs/states/optionsstate");
+        DNStateManager.GetInstance().PushState(States.OPTIONS_STATE);
     }
 
     public override bool OnMouseDown(Vector2 pos)
@@ -328,12 +328,12 @@ public class MainMenuState : DNGameState
 
     public override void OnAndroidBackTouch()
     {
-        DNStateManager.GetInstance().PushState("prefabs/states/quitstate");
+        DNStateManager.GetInstance().PushState(States.QUIT_STATE);
     }
 
     private void ForceBuyUpgrade()
     {
-        DNStateManager.GetInstance().PushState("prefabs/states/forcedbuyfirstupgradestate");
+        DNStateManager.GetInstance().PushState(States.FORCED_BUY_FIRST_UPGRADE_STATE);
         tapToStartLabel.gameObject.SetActive(false);
     }
 
@@ -342,7 +342,7 @@ public class MainMenuState : DNGameState
         wasChallengesHint = true;
         Destroy(buttonUpgrade.GetComponent<DNAnimatorShowScaleHint>());
         tapToStartLabel.gameObject.SetActive(false);
-        DNStateManager.GetInstance().PushState("prefabs/states/forceshowchallengesstate");
+        DNStateManager.GetInstance().PushState(States.FORCE_SHOW_CHALLENGES_STATE);
     }
 
     private void OnChangeNightMode()

@@ -14,7 +14,7 @@ public class MainMenuToChallengesTransitionState : DNGameState
     
     public override void Init()
     {
-        SpriteRenderer shade = DNUtils.CreateSprite("white");
+        SpriteRenderer shade = DNUtils.CreateSprite(AssetNames.WHITE);
         shade.transform.localScale = new Vector3(1000 / shade.bounds.size.x, Constants.SCREEN_HEIGHT / shade.bounds.size.y);
         if (GameData.GetInstance().IsNightMode())
         {
@@ -31,7 +31,7 @@ public class MainMenuToChallengesTransitionState : DNGameState
     private void OnEndShow()
     {
         // ChangeState replaces the current state before the fade-out is pushed on top.
-        DNStateManager.GetInstance().ChangeState("prefabs/states/selectchallengestate");
+        DNStateManager.GetInstance().ChangeState(States.SELECT_CHALLENGE_STATE);
         DNStateManager.GetInstance().PushState<ShadeOutState>();
     }
 }

@@ -19,7 +19,7 @@ public class MainMenuToStarsShopTransitionState : DNGameState
     
     public override void Init()
     {
-        SpriteRenderer shade = DNUtils.CreateSprite("white");
+        SpriteRenderer shade = DNUtils.CreateSprite(AssetNames.WHITE);
         shade.transform.localScale = new Vector3(1000 / shade.bounds.size.x, Constants.SCREEN_HEIGHT / shade.bounds.size.y);
         if (GameData.GetInstance().IsNightMode())
         {
@@ -37,7 +37,7 @@ public class MainMenuToStarsShopTransitionState : DNGameState
     {
         // The cast gives null if the loaded state is not a CoinsShopState, and then either flag
         // being set would throw.
-        CoinsShopState css = DNStateManager.GetInstance().ChangeState("prefabs/states/coinsshopstate") as CoinsShopState;
+        CoinsShopState css = DNStateManager.GetInstance().ChangeState(States.COINS_SHOP_STATE) as CoinsShopState;
         if (fromShop)
         {
             css.FromShop();

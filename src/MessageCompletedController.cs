@@ -20,7 +20,7 @@ public class MessageCompletedController : MonoBehaviour
 		// Starts collapsed vertically and unfolds over 0.4 seconds while the pieces fade in.
 		transform.localScale = new Vector3 (1, 0, 1);
 		transform.DOScaleY (1, .4f);
-		text.text = DNStringManager.GetInstance ().GetString ("CHALLENGE_COMPLETED");
+		text.text = DNStringManager.GetInstance ().GetString (Strings.CHALLENGE_COMPLETED);
 		// Localized text wider than 800 is shrunk to fit, e.g. 1000 wide gives scale 0.8.
 		if (text.preferredWidth > 800) {
 			text.transform.localScale = Vector3.one * 800 / text.preferredWidth;

@@ -16,7 +16,7 @@ public class MessageFailedController : MonoBehaviour
 
 		transform.localScale = new Vector3 (1, 0, 1);
 		transform.DOScaleY (1, .4f);
-		text.text = DNStringManager.GetInstance ().GetString ("CHALLENGE_FAILED");
+		text.text = DNStringManager.GetInstance ().GetString (Strings.CHALLENGE_FAILED);
 		// Wider than 800 scales the text down proportionally, e.g. 1600 gives 0.5.
 		if (text.preferredWidth > 800) {
 			text.transform.localScale = Vector3.one * 800 / text.preferredWidth;

@@ -51,7 +51,7 @@ public class OptionsState : DNGameState
 
     private void OnCreditsTouch()
     {
-        DNStateManager.GetInstance().PushState("prefabs/states/creditsstate");
+        DNStateManager.GetInstance().PushState(States.CREDITS_STATE);
     }
 
     private void OnIAPTouch()
@@ -99,7 +99,7 @@ public class OptionsState : DNGameState
 
     private void RunGame()
     {
-        DNStateManager.GetInstance().ChangeState("prefabs/states/playstate");
+        DNStateManager.GetInstance().ChangeState(States.PLAY_STATE);
         DNStateManager.GetInstance().PushState<ShadeOutState>();
     }
 

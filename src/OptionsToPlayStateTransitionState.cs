@@ -14,7 +14,7 @@ public class OptionsToPlayStateTransitionState : DNGameState
     
     public override void Init()
     {
-        SpriteRenderer shade = DNUtils.CreateSprite("white");
+        SpriteRenderer shade = DNUtils.CreateSprite(AssetNames.WHITE);
         shade.transform.localScale = new Vector3(1000 / shade.bounds.size.x, Constants.SCREEN_HEIGHT / shade.bounds.size.y);
         if (GameData.GetInstance().IsNightMode())
         {
@@ -30,7 +30,7 @@ public class OptionsToPlayStateTransitionState : DNGameState
 
     private void OnEndShow()
     {
-        DNStateManager.GetInstance().ChangeState("prefabs/states/playstate");
+        DNStateManager.GetInstance().ChangeState(States.PLAY_STATE);
         // RunGame waits for the fade-out callback, so play does not begin while the screen is
         // covered.
         DNStateManager.GetInstance().PushState<ShadeOutState>().SetCallback(() => { PlayState.GetInstance().RunGame(); });

@@ -14,7 +14,7 @@ public class PauseToMainMeneTransitionState : DNGameState
     
     public override void Init()
     {
-        SpriteRenderer shade = DNUtils.CreateSprite("white");
+        SpriteRenderer shade = DNUtils.CreateSprite(AssetNames.WHITE);
         shade.transform.localScale = new Vector3(1000 / shade.bounds.size.x, Constants.SCREEN_HEIGHT / shade.bounds.size.y);
         if(GameData.GetInstance().IsNightMode())
         {
@@ -31,8 +31,8 @@ public class PauseToMainMeneTransitionState : DNGameState
     private void OnEndShow()
     {
         // Play state is replaced first so the menu pushed next sits above a fresh game.
-        DNStateManager.GetInstance().ChangeState("prefabs/states/playstate");
-        DNStateManager.GetInstance().PushState("prefabs/states/mainmenustate");
+        DNStateManager.GetInstance().ChangeState(States.PLAY_STATE);
+        DNStateManager.GetInstance().PushState(States.MAIN_MENU_STATE);
         // Pushed last so the fade-out covers the menu too.
         DNStateManager.GetInstance().PushState<ShadeOutState>();
     }

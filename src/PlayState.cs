@@ -342,7 +342,7 @@ public class PlayState : DNGameState
 		MoveShapeFromNextToHand(false);
         if (GameData.GetInstance().NeedShowTutorial() && challenge == null)
         {
-            DNStateManager.GetInstance().PushState("prefabs/states/tutorialanimationstate");
+            DNStateManager.GetInstance().PushState(States.TUTORIAL_ANIMATION_STATE);
             buttonPause.gameObject.SetActive(false);
             buttonPause.inputEnabled = false;
             buttonBoosters.gameObject.SetActive(false);
@@ -1062,7 +1062,7 @@ public class PlayState : DNGameState
                     allObjects.RemoveAt(allObjects.Count - 1);
                 }
 
-                DNSoundManager.GetInstance().PlaySound("fall", 0.2f);
+                DNSoundManager.GetInstance().PlaySound(Sounds.FALLING, 0.2f);
             }
             else
             {
@@ -1087,7 +1087,7 @@ public class PlayState : DNGameState
 			DNUtils.Haptic(iOSHapticFeedback.iOSFeedbackType.Failure);
 			if (CanResurrect())
 			{
-				(DNStateManager.GetInstance().PushState("prefabs/states/continueforadsstate") as ContinueForAdsState).SetCallBack(Resurrect, ShowLoseAnimationAndFailEffect);
+				(DNStateManager.GetInstance().PushState(States.CONTINUE_FOR_ADS_STATE) as ContinueForAdsState).SetCallBack(Resurrect, ShowLoseAnimationAndFailEffect);
 			}
 			else
 			{
@@ -1132,7 +1132,7 @@ public class PlayState : DNGameState
         }
         else
         {
-            (DNStateManager.GetInstance().PushState("prefabs/states/losestate") as LoseState).InitData(score, GameData.GetInstance().GetCoins() - startCoinsCount);
+            (DNStateManager.GetInstance().PushState(States.LOSE_STATE) as LoseState).InitData(score, GameData.GetInstance().GetCoins() - startCoinsCount);
         }
     }
 
@@ -1563,7 +1563,7 @@ public class PlayState : DNGameState
 		// overlapped by a perfect chime in the same frame.
 		if (!forbidPerfectSound && !goal_reached && !shape.IsBonus())
         {
-            DNSoundManager.GetInstance().PlaySound("correct_" + soundCounter, 0.8f);
+            DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + soundCounter, 0.8f);
             soundCounter++;
             // The perfect chime rises from correct_1 up to correct_8, then repeats the highest
             // note until the chain breaks.
@@ -1630,21 +1630,21 @@ public class PlayState : DNGameState
 
         GameObject perfect = CreateResource("perfect_effect", layer);
 
-        string message = "PERFECT_1";
+        string message = Strings.PERFECT_1;
         switch (perfectCounter)
         {
             case 0:
             case 1:
-                message = "PERFECT_1";
+                message = Strings.PERFECT_1;
                 break;
             case 2:
-                message = "PERFECT_2";
+                message = Strings.PERFECT_2;
                 break;
             case 3:
-                message = "PERFECT_3";
+                message = Strings.PERFECT_3;
                 break;
             default:
-                message = "PERFECT_4";
+                message = Strings.PERFECT_4;
                 break;
         }
 
@@ -1788,13 +1788,13 @@ public class PlayState : DNGameState
 
     private void OnPauseTouch()
     {
-        DNSoundManager.GetInstance().PlaySound("click", 1f);
-        DNStateManager.GetInstance().PushState("prefabs/states/pausestate");
+        DNSoundManager.GetInstance().PlaySound(Sounds.CLICK, 1f);
+        DNStateManager.GetInstance().PushState(States.PAUSE_STATE);
     }
 
     private void OnBoostersTouch()
     {
-        DNStateManager.GetInstance().PushState("prefabs/states/boostersstate");
+        DNStateManager.GetInstance().PushState(States.BOOSTERS_STATE);
     }
 
     private ChallengeBase challenge;
@@ -2073,7 +2073,7 @@ public class PlayState : DNGameState
                 position += parent.transform.localPosition;
                 parent = parent.parent;
             }
-            DNSoundManager.GetInstance().PlaySound("water_splash", 0.4f);
+            DNSoundManager.GetInstance().PlaySound(Sounds.WATER_SPLASH, 0.4f);
             for (int i = 0; i < 7; i++)
             {
                 GameObject splash = CreateResource("water_splash", layer);
@@ -2103,7 +2103,7 @@ public class PlayState : DNGameState
 
     private void ShowTapTocontinueState()
     {
-        DNStateManager.GetInstance().PushState("prefabs/states/taptocontinuestate");
+        DNStateManager.GetInstance().PushState(States.TAP_TO_CONTINUE_STATE);
         // The app rater is only offered at these purchase counts.
         switch (GameData.GetInstance().GetUpgradesPurchased())
         {
@@ -2684,17 +2684,17 @@ public class PlayState : DNGameState
 
     private void PlayFailChallengeSound()
     {
-        DNSoundManager.GetInstance().PlaySound("correct_" + 1, 0.6f);
-        DNSoundManager.GetInstance().PlaySound("correct_" + 4, 0.6f);
-        DNSoundManager.GetInstance().PlaySound("correct_" + 5, 0.6f);
+        DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 1, 0.6f);
+        DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 4, 0.6f);
+        DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 5, 0.6f);
     }
 
     private void PlayWinSound()
     {
 		forbidPerfectSound = true;
-		DNSoundManager.GetInstance().PlaySound("correct_" + 1, 0.6f);
-		DNSoundManager.GetInstance().PlaySound("correct_" + 3, 0.6f);
-		DNSoundManager.GetInstance().PlaySound("correct_" + 5, 0.6f);
+		DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 1, 0.6f);
+		DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 3, 0.6f);
+		DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 5, 0.6f);
 	}
 
 	private void PlayUpgradeCompletedSound(float delay)
@@ -2702,21 +2702,21 @@ public class PlayState : DNGameState
 
         float sound_pause = 0.24f;
         this.AddGameObject(new DNTimer(() => { 
-        DNSoundManager.GetInstance().PlaySound("correct_" + 1, 0.5f); }, sound_pause * 0 + delay));
+        DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 1, 0.5f); }, sound_pause * 0 + delay));
         this.AddGameObject(new DNTimer(() => {
-            DNSoundManager.GetInstance().PlaySound("correct_" + 2, 0.5f); }, sound_pause * 1 + delay));
+            DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 2, 0.5f); }, sound_pause * 1 + delay));
         this.AddGameObject(new DNTimer(() => {
-            DNSoundManager.GetInstance().PlaySound("correct_" + 3, 0.5f); }, sound_pause * 2 + delay));
+            DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 3, 0.5f); }, sound_pause * 2 + delay));
         this.AddGameObject(new DNTimer(() => {
-            DNSoundManager.GetInstance().PlaySound("correct_" + 4, 0.5f); }, sound_pause * 3 + delay));
+            DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 4, 0.5f); }, sound_pause * 3 + delay));
         this.AddGameObject(new DNTimer(() => {
-            DNSoundManager.GetInstance().PlaySound("correct_" + 5, 0.5f); }, sound_pause * 4 + delay));
+            DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 5, 0.5f); }, sound_pause * 4 + delay));
         this.AddGameObject(new DNTimer(() => {
-            DNSoundManager.GetInstance().PlaySound("correct_" + 6, 0.5f); }, sound_pause * 5 + delay));
+            DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 6, 0.5f); }, sound_pause * 5 + delay));
         this.AddGameObject(new DNTimer(() => {
-            DNSoundManager.GetInstance().PlaySound("correct_" + 7, 0.5f); }, sound_pause * 6 + delay));
+            DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 7, 0.5f); }, sound_pause * 6 + delay));
         this.AddGameObject(new DNTimer(() => {
-            DNSoundManager.GetInstance().PlaySound("correct_" + 8, 0.5f); }, sound_pause * 7 + delay));
+            DNSoundManager.GetInstance().PlaySound(Sounds.HIGHLIGHT_BASE + 8, 0.5f); }, sound_pause * 7 + delay));
     }
 
 	/// <summary>

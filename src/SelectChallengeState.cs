@@ -164,7 +164,7 @@ public class SelectChallengeState : DNSwipableGameState
 		// rows, so 2000 + 175 minus the visible height, plus 330.
 		layerBottomY = rowsCount * iconsDistanceY + rowsCount * iconsDistanceY*0.35f/4 - (whiteTop.bounds.min.y - whiteBottom.bounds.max.y) - daylyChallengesOffsetY;
 	
-		daylyChallengesHeader.text = DNStringManager.GetInstance().GetString("DAYLI_CHALLENGES");
+		daylyChallengesHeader.text = DNStringManager.GetInstance().GetString(Strings.DAYLI_CHALLENGES);
 		
 		float dailyBounds = daylyChallengesHeader.GetComponent<Renderer>().bounds.size.x; 
 		// Long localized headers are shrunk so they are never wider than 850 units; for example, a
@@ -271,7 +271,7 @@ public class SelectChallengeState : DNSwipableGameState
 	
 	void OnChallengeTouch(int id)
 	{
-		ChallengeDescriptionState state = DNStateManager.GetInstance().PushState("prefabs/states/challengedescriptionstate") as ChallengeDescriptionState;
+		ChallengeDescriptionState state = DNStateManager.GetInstance().PushState(States.CHALLENGE_DESCRIPTION_STATE) as ChallengeDescriptionState;
 		(state as ChallengeDescriptionState).SetData(id, false, challengeType);
 		
 		lastBallsY = balls.transform.localPosition.y;
@@ -279,7 +279,7 @@ public class SelectChallengeState : DNSwipableGameState
 	
 	void OnDaylyChallengeTouch(int id)
 	{
-		ChallengeDescriptionState state = DNStateManager.GetInstance().PushState("prefabs/states/challengedescriptionstate") as ChallengeDescriptionState;
+		ChallengeDescriptionState state = DNStateManager.GetInstance().PushState(States.CHALLENGE_DESCRIPTION_STATE) as ChallengeDescriptionState;
 		(state as ChallengeDescriptionState).SetData(id, true, ChallengeType.normal);
 		
 		lastBallsY = balls.transform.localPosition.y;

@@ -228,7 +228,7 @@ public class SelectCharacterState : DNSwipableGameState
 			}			
 			else
 			{
-				CharacterDescriptionState state = DNStateManager.GetInstance().PushState("prefabs/states/characterdescriptionstate") as CharacterDescriptionState;
+				CharacterDescriptionState state = DNStateManager.GetInstance().PushState(States.CHARACTER_DESCRIPTION_STATE) as CharacterDescriptionState;
 				(state as CharacterDescriptionState).SetNumber(id);
 			}
 		}
@@ -242,7 +242,7 @@ public class SelectCharacterState : DNSwipableGameState
 			}
 			else if(GameData.GetInstance().GetCoins() >=100)
 			{
-				DNSoundManager.GetInstance().PlaySound("buy_upgrade", 1);
+				DNSoundManager.GetInstance().PlaySound(Sounds.BUY_UPGRADE, 1);
 				GameData.GetInstance().AddCoins(-100);
 				
 				coins.text = GameData.GetInstance().GetCoins().ToString();
@@ -435,7 +435,7 @@ public class SelectCharacterState : DNSwipableGameState
 
 	void OnStarsShopTouch()
 	{
-		DNSoundManager.GetInstance().PlaySound("click", 1);
+		DNSoundManager.GetInstance().PlaySound(Sounds.CLICK, 1);
 		DNStateManager.GetInstance().PushState<MainMenuToStarsShopTransitionState>().FromShop();
 	}
 }

@@ -18,7 +18,7 @@ public class ShadeOutState : DNGameState
 
     public override void Init()
     {
-        SpriteRenderer shade = DNUtils.CreateSprite("white");
+        SpriteRenderer shade = DNUtils.CreateSprite(AssetNames.WHITE);
         // In day mode the sprite keeps its own colour; only night mode recolours it.
         if (GameData.GetInstance().IsNightMode())
         {

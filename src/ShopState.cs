@@ -16,6 +16,6 @@ public class ShopState : DNSwipableGameState
 		RunHideGuiTweens();
         // After the 0.55 second hide, the play state replaces this one and the main menu is pushed
         // on top of it.
-        AddGameObject(new DNTimer(()=>{DNStateManager.GetInstance().ChangeState("prefabs/states/playstate"); DNStateManager.GetInstance().PushState("prefabs/states/mainmenustate");}, 0.55f));
+        AddGameObject(new DNTimer(()=>{DNStateManager.GetInstance().ChangeState(States.PLAY_STATE); DNStateManager.GetInstance().PushState(States.MAIN_MENU_STATE);}, 0.55f));
 	}
 }

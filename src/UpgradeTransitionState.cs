@@ -14,7 +14,7 @@ public class UpgradeTransitionState : DNGameState
     
     public override void Init()
     {
-        SpriteRenderer shade = DNUtils.CreateSprite("white");
+        SpriteRenderer shade = DNUtils.CreateSprite(AssetNames.WHITE);
         shade.transform.localScale = new Vector3(1000 / shade.bounds.size.x, Constants.SCREEN_HEIGHT / shade.bounds.size.y);
         if (GameData.GetInstance().IsNightMode())
         {
@@ -30,7 +30,7 @@ public class UpgradeTransitionState : DNGameState
 
     private void OnEndShow()
     {
-        DNStateManager.GetInstance().ChangeState("prefabs/states/playstate");
+        DNStateManager.GetInstance().ChangeState(States.PLAY_STATE);
         // The fade-out is pushed before the purchase, so the animation plays while the shade is
         // fading away.
         DNStateManager.GetInstance().PushState<ShadeOutState>();

@@ -64,7 +64,7 @@ public static class VoodooSauce
 	public static void TryToShowAppRater()
 	{
 		if (GameData.GetInstance().NeedShowRate())
-			DNStateManager.GetInstance().PushState("prefabs/states/ratestate");
+			DNStateManager.GetInstance().PushState(States.RATE_STATE);
 	}
 
 	public static void ShowBanner()

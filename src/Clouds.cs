@@ -25,7 +25,7 @@ public class Clouds : EmptyUpdatable {
         // Stacks clouds upward from y=300 in steps of 350 to 600. The cap at y 3500 usually stops
         // the loop long before 100 clouds.
         for (int i = 0; i < 100; i++) {
-            CreateCloud(new Vector3(posX, posY, 0.24f));
+            CreateCloud(new Vector3(posX, posY, Constants.CLOUD_Z));
             posY += Random.Range(350f, 600f);
             // Redraws x until it lies at least 300 from the previous cloud, so neighbours do not
             // line up vertically. The range is -1200 to 1200.

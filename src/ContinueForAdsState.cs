@@ -14,7 +14,7 @@ public class ContinueForAdsState : DNGameState {
 	public GameObject progressCircle;
 	bool hidding = false;
 
-	float timerValue = 5f;
+	float timerValue = Constants.CONTINUE_WITH_ADS_TIMER;
 
 	public override void Init()
 	{
@@ -34,7 +34,7 @@ public class ContinueForAdsState : DNGameState {
 		{
 			hideTime += dt;
 			// On hiding, the circle drains from where the countdown stopped to zero in 0.25s.
-			float percent = (timerValue / 5f) - hideTime / 0.25f;
+			float percent = (timerValue / Constants.CONTINUE_WITH_ADS_TIMER) - hideTime / 0.25f;
 			if(percent < 0)
 			{
 				percent = 0;
@@ -52,7 +52,7 @@ public class ContinueForAdsState : DNGameState {
 				timerValue = 0;
 				OnCloseTouch();
 			}
-			progressCircle.GetComponent<Renderer>().material.SetFloat("_Progress", timerValue / 5f);
+			progressCircle.GetComponent<Renderer>().material.SetFloat("_Progress", timerValue / Constants.CONTINUE_WITH_ADS_TIMER);
 		}
 	}
 

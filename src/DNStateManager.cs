@@ -64,14 +64,14 @@ public class DNStateManager : MonoBehaviour {
 		// orthographicSize is 888.9, SCREEN_HEIGHT is 1777.8 and H_DIFF is (1777.8 - 1333) / 2 =
 		// 222.4.
 		Constants.ASPECT_RATIO = 1 * (float)Screen.height / Screen.width;
-		camera2D.orthographicSize = 1000f * Constants.ASPECT_RATIO * 0.5f;
+		camera2D.orthographicSize = Constants.ASSETS_WIDTH * Constants.ASPECT_RATIO * 0.5f;
 
-		Constants.SCREEN_HEIGHT = 1000f * Constants.ASPECT_RATIO;
-		Constants.H_DIFF = (Constants.SCREEN_HEIGHT - 1333f) * 0.5f;
+		Constants.SCREEN_HEIGHT = Constants.ASSETS_WIDTH * Constants.ASPECT_RATIO;
+		Constants.H_DIFF = (Constants.SCREEN_HEIGHT - Constants.ASSETS_HEIGHT) * 0.5f;
 
 		// From 1.5 up: 1080x1920 counts as long, while 768x1024 (1.333) does not.
 		Constants.LONG_DEVICE = Constants.ASPECT_RATIO >= 1.5f;
-		Constants.SHARE_IMAGE_HEIGHT = (int)(500f * Constants.ASPECT_RATIO);
+		Constants.SHARE_IMAGE_HEIGHT = (int)(Constants.SHARE_IMAGE_WIDTH * Constants.ASPECT_RATIO);
 	}
 
 	private void InitAPIs() {
@@ -93,9 +93,9 @@ public class DNStateManager : MonoBehaviour {
 		// Screen pixels are scaled to the 1000-wide space, with touch 0 overriding the mouse, and
 		// then shifted so the origin is the screen centre. On 1080x1920, (540, 960) becomes (500,
 		// 888.9) and then (0, 0).
-		Vector2 mousePos = new Vector3 (1000f / Screen.width * Input.mousePosition.x, Constants.SCREEN_HEIGHT / Screen.height * Input.mousePosition.y, 0);
+		Vector2 mousePos = new Vector3 (Constants.ASSETS_WIDTH / Screen.width * Input.mousePosition.x, Constants.SCREEN_HEIGHT / Screen.height * Input.mousePosition.y, 0);
 		if (Input.touchCount > 0) {
-			mousePos = new Vector3 (1000f / Screen.width * Input.GetTouch (0).position.x, Constants.SCREEN_HEIGHT / Screen.height * Input.GetTouch (0).position.y, 0);
+			mousePos = new Vector3 (Constants.ASSETS_WIDTH / Screen.width * Input.GetTouch (0).position.x, Constants.SCREEN_HEIGHT / Screen.height * Input.GetTouch (0).position.y, 0);
 		}
 		mousePos -= new Vector2 (500f, Constants.SCREEN_HEIGHT / 2);
 

@@ -98,7 +98,7 @@ public class FishController : MonoBehaviour {
 	Vector3 RandomPos() {
 		// The y range runs from near the bottom of the screen up to -650, below the spawn point at
 		// -710 only when the screen is short.
-		return new Vector3(Random.Range(-500f, 500f), Random.Range(-Constants.SCREEN_HEIGHT / 2f + 30, -650), -0.01f);
+		return new Vector3(Random.Range(-500f, 500f), Random.Range(-Constants.SCREEN_HEIGHT / 2f + 30, -650), Constants.FISH_Z);
 	}
 
 	/// <summary>

@@ -15,7 +15,7 @@ public class LoseToMainMenuTransitionState : DNGameState
     public override void Init()
     {
         SpriteRenderer shade = DNUtils.CreateSprite(AssetNames.WHITE);
-        shade.transform.localScale = new Vector3(1000 / shade.bounds.size.x, Constants.SCREEN_HEIGHT / shade.bounds.size.y);
+        shade.transform.localScale = new Vector3(Constants.ASSETS_WIDTH / shade.bounds.size.x, Constants.SCREEN_HEIGHT / shade.bounds.size.y);
         if (GameData.GetInstance().IsNightMode())
         {
             shade.color = new Color(Constants.NIGHT_COLOR.r, Constants.NIGHT_COLOR.g, Constants.NIGHT_COLOR.b, 0f);
@@ -24,7 +24,7 @@ public class LoseToMainMenuTransitionState : DNGameState
         {
             shade.color = new Color(1f, 1f, 1f, 0f);
         }
-        shade.DOFade(1f, 0.25f).SetEase(Ease.Linear).OnComplete(OnEndShow);
+        shade.DOFade(1f, Constants.TRANSITION_TIME).SetEase(Ease.Linear).OnComplete(OnEndShow);
         DNUtils.InitZ(shade.transform);
     }
 

@@ -31,8 +31,8 @@ public class NativeShare {
 	/// so ReadPixels covers the whole texture.
 	/// </summary>
 	public void Init () {
-		screenshotTexture = new Texture2D (500, (int)Constants.SHARE_IMAGE_HEIGHT, TextureFormat.RGB24, false);
-		renderTexture = new RenderTexture(500, (int)Constants.SHARE_IMAGE_HEIGHT, 24, RenderTextureFormat.ARGB32);
+		screenshotTexture = new Texture2D (Constants.SHARE_IMAGE_WIDTH, Constants.SHARE_IMAGE_HEIGHT, TextureFormat.RGB24, false);
+		renderTexture = new RenderTexture(Constants.SHARE_IMAGE_WIDTH, Constants.SHARE_IMAGE_HEIGHT, 24, RenderTextureFormat.ARGB32);
 		renderTexture.filterMode = FilterMode.Bilinear;
 		renderTexture.antiAliasing = 4;
 		renderTexture.autoGenerateMips = false;

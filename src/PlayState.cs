@@ -493,11 +493,11 @@ public class PlayState : DNGameState
         Vector3 old_scale = obj.transform.localScale;
         if (smallShapesMode)
         {
-            obj.transform.localScale = Vector3.one * 0.45f;
+            obj.transform.localScale = Vector3.one * Constants.SMALL_SHAPES_SCALE;
         }
         else if (bigShapesMode)
         {
-			obj.transform.localScale = Vector3.one * 1.3f;
+			obj.transform.localScale = Vector3.one * Constants.BIG_SHAPES_SCALE;
         } else
         {
             obj.transform.localScale = Vector3.one;
@@ -526,11 +526,11 @@ public class PlayState : DNGameState
 		Vector3 old_scale = obj.transform.localScale;
 		if (smallShapesMode)
 		{
-			obj.transform.localScale = Vector3.one * 0.45f;
+			obj.transform.localScale = Vector3.one * Constants.SMALL_SHAPES_SCALE;
 		}
 		else if (bigShapesMode)
 		{
-			obj.transform.localScale = Vector3.one * 1.3f;
+			obj.transform.localScale = Vector3.one * Constants.BIG_SHAPES_SCALE;
 		}
 		else
 		{
@@ -607,13 +607,13 @@ public class PlayState : DNGameState
         // the hand.
         if (smallShapesMode)
         {
-			shape.transform.localScale = Vector3.one * 0.7f * 0.45f;
-			shape.transform.DOScale(0.45f, 0.3f);
+			shape.transform.localScale = Vector3.one * 0.7f * Constants.SMALL_SHAPES_SCALE;
+			shape.transform.DOScale(Constants.SMALL_SHAPES_SCALE, 0.3f);
 		}
 		else if (bigShapesMode)
 		{
-			shape.transform.localScale = Vector3.one * 0.7f * 1.3f;
-			shape.transform.DOScale(1.3f, 0.3f);
+			shape.transform.localScale = Vector3.one * 0.7f * Constants.BIG_SHAPES_SCALE;
+			shape.transform.DOScale(Constants.BIG_SHAPES_SCALE, 0.3f);
 		}
 		else
 		{
@@ -1399,7 +1399,7 @@ public class PlayState : DNGameState
     {
         // Runs after the counter is incremented, so normal goals pay 5, 7, 9 and so on. A
         // completed challenge pays 20.
-        int coins = challenge == null ? 5 + 2 * (goalsReachedCounter - 1) : 20;
+        int coins = challenge == null ? Constants.COINS_PER_GOAL + Constants.COINS_PER_GOAL_STEP * (goalsReachedCounter - 1) : Constants.COINS_PER_CHALLENGE;
 
         AddCoins(coins);
     }
@@ -1596,7 +1596,7 @@ public class PlayState : DNGameState
 
 			// Four perfect landings in a row start burn mode. StopPerfectLandingCounter on any
 			// imperfect landing ends it.
-			if (perfectCounter >= 4)
+			if (perfectCounter >= Constants.PERFECTS_IN_A_ROW_FOR_BURNING)
             {
                 EnterBurnMode();
             }
@@ -1711,7 +1711,7 @@ public class PlayState : DNGameState
     {
         if (currentShape)
         {
-            aim.transform.localPosition = new Vector3(currentShape.transform.localPosition.x + (rightEdge + leftEdge) / 2, currentShape.transform.localPosition.y + currentShape.GetComponent<ShapeController>().aimOffsetY, 0.15f);
+            aim.transform.localPosition = new Vector3(currentShape.transform.localPosition.x + (rightEdge + leftEdge) / 2, currentShape.transform.localPosition.y + currentShape.GetComponent<ShapeController>().aimOffsetY, Constants.AIM_Z);
         }
     }
 
@@ -1895,7 +1895,7 @@ public class PlayState : DNGameState
     public void SetGoalHeight(float height)
     {
         goalHeight = height;
-		goalLine.transform.localPosition = new Vector3(goalLine.transform.localPosition.x, startTowerOffsetY + goalHeight, 0.1f);
+		goalLine.transform.localPosition = new Vector3(goalLine.transform.localPosition.x, startTowerOffsetY + goalHeight, Constants.GOAL_LINE_Z);
     }
 
     public void SetRebound()
@@ -2077,7 +2077,7 @@ public class PlayState : DNGameState
             for (int i = 0; i < 7; i++)
             {
                 GameObject splash = CreateResource("water_splash", layer);
-                splash.transform.localPosition = new Vector3(position.x + UnityEngine.Random.Range(-50f, 50f), position.y, -0.2f);
+                splash.transform.localPosition = new Vector3(position.x + UnityEngine.Random.Range(-50f, 50f), position.y, Constants.WATER_SPLASH_Z);
                 splash.GetComponent<SplashController>().SetVelocity(velocity.magnitude);
             }
         }
@@ -2121,7 +2121,7 @@ public class PlayState : DNGameState
     public void SpawnAirship()
     {
         BirdController bird = CreateResource("airship", layer).GetComponent<BirdController>();
-        bird.transform.localPosition = new Vector3(-750, bird.startY, 0.2f);
+        bird.transform.localPosition = new Vector3(-750, bird.startY, Constants.BIRD_Z);
     }
 
     public void ShowAirshipUpgrade()
@@ -2132,7 +2132,7 @@ public class PlayState : DNGameState
     private void ShowAirshipUpgradeStep2()
     {
         BirdController bird = CreateResource("airship", layer).GetComponent<BirdController>();
-        bird.transform.localPosition = new Vector3(-300, bird.startY, 0.2f);
+        bird.transform.localPosition = new Vector3(-300, bird.startY, Constants.BIRD_Z);
         BlinkSpawnedUpgrade(bird.gameObject);
 
         AddGameObject(new DNTimer(OnShowNewUpgradeCompleted, 2.3f));
@@ -2141,13 +2141,13 @@ public class PlayState : DNGameState
     public void SpawnBirds1()
     {
         BirdController bird = CreateResource("birds_1/bird_1_1", layer).GetComponent<BirdController>();
-        bird.transform.localPosition = new Vector3(bird.velocity.x < 0 ? 600 : -600, bird.startY, 0.2f);
+        bird.transform.localPosition = new Vector3(bird.velocity.x < 0 ? 600 : -600, bird.startY, Constants.BIRD_Z);
 
         bird = CreateResource("birds_1/bird_1_2", layer).GetComponent<BirdController>();
-        bird.transform.localPosition = new Vector3(bird.velocity.x < 0 ? 600 : -600, bird.startY, 0.2f);
+        bird.transform.localPosition = new Vector3(bird.velocity.x < 0 ? 600 : -600, bird.startY, Constants.BIRD_Z);
 
         bird = CreateResource("birds_1/bird_1_3", layer).GetComponent<BirdController>();
-        bird.transform.localPosition = new Vector3(bird.velocity.x < 0 ? 600 : -600, bird.startY, 0.2f);
+        bird.transform.localPosition = new Vector3(bird.velocity.x < 0 ? 600 : -600, bird.startY, Constants.BIRD_Z);
     }
 
     public void ShowBird1Upgrade()
@@ -2176,13 +2176,13 @@ public class PlayState : DNGameState
     public void SpawnBirds2()
     {
         BirdController bird = CreateResource("birds_2/bird_2_1", layer).GetComponent<BirdController>();
-        bird.transform.localPosition = new Vector3(bird.velocity.x < 0 ? 600 : -600, bird.startY, 0.2f);
+        bird.transform.localPosition = new Vector3(bird.velocity.x < 0 ? 600 : -600, bird.startY, Constants.BIRD_Z);
 
         bird = CreateResource("birds_2/bird_2_2", layer).GetComponent<BirdController>();
-        bird.transform.localPosition = new Vector3(bird.velocity.x < 0 ? 600 : -600, bird.startY, 0.2f);
+        bird.transform.localPosition = new Vector3(bird.velocity.x < 0 ? 600 : -600, bird.startY, Constants.BIRD_Z);
 
         bird = CreateResource("birds_2/bird_2_3", layer).GetComponent<BirdController>();
-        bird.transform.localPosition = new Vector3(bird.velocity.x < 0 ? 600 : -600, bird.startY, 0.2f);
+        bird.transform.localPosition = new Vector3(bird.velocity.x < 0 ? 600 : -600, bird.startY, Constants.BIRD_Z);
     }
 
     public void ShowBird2Upgrade()
@@ -2211,7 +2211,7 @@ public class PlayState : DNGameState
     public void SpawnBoat1()
     {
         boat = CreateResource("boat_1", layer);
-        boat.transform.localPosition = new Vector3(-370, Constants.BOAT_Y, 0);
+        boat.transform.localPosition = new Vector3(-370, Constants.BOAT_Y, Constants.BOAT_Z);
 		boat.GetComponent<SpriteRenderer>().sprite = boats[0];
     }
     public void UpdateBoat1()
@@ -2238,7 +2238,7 @@ public class PlayState : DNGameState
     public GameObject SpawnSpaceStation()
     {
         GameObject main_base = CreateResource("space_station", layer);
-        main_base.transform.localPosition = new Vector3(-207, 4324, 0.25f);
+        main_base.transform.localPosition = new Vector3(Constants.STATION_X, Constants.STATION_Y, 0.25f);
         return main_base;
     }
 
@@ -2263,7 +2263,7 @@ public class PlayState : DNGameState
     public GameObject SpawnMoon()
     {
         GameObject main_base = CreateResource("moon", layer);
-        main_base.transform.localPosition = new Vector3(-350, 2400, 0.25f);
+        main_base.transform.localPosition = new Vector3(Constants.MOON_X, Constants.MOON_Y, Constants.MOON_Z);
         return main_base;
     }
 
@@ -2288,7 +2288,7 @@ public class PlayState : DNGameState
     public GameObject SpawnSaturn()
     {
         GameObject main_base = CreateResource("saturn", layer);
-        main_base.transform.localPosition = new Vector3(350, 3500, 0.25f);
+        main_base.transform.localPosition = new Vector3(Constants.SATURN_X, Constants.SATURN_Y, 0.25f);
         return main_base;
     }
 
@@ -2312,7 +2312,7 @@ public class PlayState : DNGameState
     public GameObject SpawnAerostat()
     {
         GameObject aerostat = CreateResource("aerostat", layer);
-        aerostat.transform.localPosition = new Vector3(350, 1200, 0.25f);
+        aerostat.transform.localPosition = new Vector3(Constants.AEROSTAT_X, Constants.AEROSTAT_Y, Constants.AEROSTAT_Z);
         return aerostat;
     }
 
@@ -2354,7 +2354,7 @@ public class PlayState : DNGameState
     public GameObject SpawnSparrows1()
     {
 		SparrowController sparrow = CreateResource("sparrow_1", layer).GetComponent<SparrowController>();
-        sparrow.transform.localPosition = new Vector3(-112, -438, -0.2f);
+        sparrow.transform.localPosition = new Vector3(-112, -438, Constants.SPARROW_Z);
         sparrows.Add(sparrow);
         return sparrow.gameObject;
     }
@@ -2362,7 +2362,7 @@ public class PlayState : DNGameState
     public GameObject SpawnSparrows2()
     {
 		SparrowController sparrow = CreateResource("sparrow_2", layer).GetComponent<SparrowController>();
-        sparrow.transform.localPosition = new Vector3(150, -438, -0.2f);
+        sparrow.transform.localPosition = new Vector3(150, -438, Constants.SPARROW_Z);
         sparrows.Add(sparrow);
         return sparrow.gameObject;
     }
@@ -2546,7 +2546,7 @@ public class PlayState : DNGameState
     public GameObject SpawnFog()
     {
         GameObject fog = CreateResource("fog", layer);
-        fog.transform.localPosition = new Vector3(37, -162, 0.3f);
+        fog.transform.localPosition = new Vector3(37, -162, Constants.FOG_Z);
         return fog;
     }
 
@@ -2561,7 +2561,7 @@ public class PlayState : DNGameState
     public void SpawnLighthouse1()
     {
         lighthouse = CreateResource("lighthouse_1", layer);
-        lighthouse.transform.localPosition = new Vector3(350, -384, 0.2f);
+        lighthouse.transform.localPosition = new Vector3(350, -384, Constants.LIGHTHOUSE_Z);
 		lighthouse.GetComponent<SpriteRenderer>().sprite = lighthouses[0];
     }
 

@@ -9,7 +9,7 @@ public class ShadeOutState : DNGameState
 {
     private Action callback;
 
-    private float transitionTime = 0.25f;
+    private float transitionTime = Constants.TRANSITION_TIME;
 
     public ShadeOutState()
     {
@@ -24,7 +24,7 @@ public class ShadeOutState : DNGameState
         {
             shade.color = Constants.NIGHT_COLOR;
         }
-        shade.transform.localScale = new Vector3(1000 / shade.bounds.size.x, Constants.SCREEN_HEIGHT / shade.bounds.size.y);
+        shade.transform.localScale = new Vector3(Constants.ASSETS_WIDTH / shade.bounds.size.x, Constants.SCREEN_HEIGHT / shade.bounds.size.y);
         shade.DOFade(0f, transitionTime).SetEase(Ease.Linear).OnComplete(OnEndShow);
         DNUtils.InitZ(shade.transform);
     }

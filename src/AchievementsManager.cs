@@ -49,7 +49,7 @@ public class AchievementsManager
 		{
 			// Scores are reported only on iOS. Every other platform does nothing here.
 			if(Application.platform == RuntimePlatform.IPhonePlayer)
-				Social.ReportScore((long)score, "com.garmezastudio.perfecttower.bestscore", null);
+				Social.ReportScore(score, "com.garmezastudio.perfecttower.bestscore", null);
 			else if(Application.platform == RuntimePlatform.Android)
 			{}
 		}

@@ -5,14 +5,14 @@ public class DNTextFitter : MonoBehaviour
 {
 	public void Fit()
 	{
-		Text component = GetComponent<Text>();
+		Text text = GetComponent<Text>();
 		// Only shrinks, never enlarges; e.g. preferred 1500 with max 1000 gives scale 0.667.
-		if(component.preferredWidth > this.maxWidth)
+		if(text.preferredWidth > this.maxWidth)
 		{
-			float num = this.maxWidth / component.preferredWidth;
+			float scale = this.maxWidth / text.preferredWidth;
 			// The z scale becomes 0 here because the two-argument Vector3 constructor leaves z at
 			// zero.
-			component.transform.localScale = new Vector3(num, num);
+			text.transform.localScale = new Vector3(scale, scale);
 		}
 	}
 

@@ -390,7 +390,7 @@ public class PlayState : DNGameState
 			}
 		}
 
-		if (noTimeToAimToAim)
+		if (noTimeToAim)
 		{
 			aimTime += dt;
 			// In this mode the shape is grabbed and dropped automatically 0.85 s after it appears.
@@ -455,8 +455,8 @@ public class PlayState : DNGameState
         {
             // The shape sits at x = 0 when grabbed, so its x is simply the finger's offset from
             // the touch-down point.
-            float deltha = pos.x - touchX;
-            currentShape.transform.localPosition = new Vector3(deltha, currentShape.transform.localPosition.y, -0.01f);
+            float delta = pos.x - touchX;
+            currentShape.transform.localPosition = new Vector3(delta, currentShape.transform.localPosition.y, -0.01f);
             // leftEdge and rightEdge are offsets from the shape's centre. Clamping at ±485 keeps
             // the whole outline inside the play area.
             if (currentShape.transform.localPosition.x + leftEdge < -485)
@@ -471,7 +471,7 @@ public class PlayState : DNGameState
             float dis = 230;
             // The limit uses the raw finger offset, not the clamped position. Dragging the outline
             // more than 230 past ±515 (that is, beyond ±745) drops the grab and returns the shape.
-            if (deltha + rightEdge > 515 + dis || deltha + leftEdge < -515 - dis)
+            if (delta + rightEdge > 515 + dis || delta + leftEdge < -515 - dis)
             {
                 CancelDrag();
             }
@@ -743,10 +743,10 @@ public class PlayState : DNGameState
             shape = tutorialFigures[shapesCount];
         }
 
-        GameObject go = (GameObject)Instantiate(shape, layer);
+        GameObject go = Instantiate(shape, layer);
 		go.GetComponent<ShapeController>().SetCamera(gameCamera);
 		go.GetComponent<ShapeController>().SetColorScheme(colorScheme);
-		if (noTimeToAimToAim)
+		if (noTimeToAim)
 		{
 			go.GetComponent<ShapeController>().NoTimeToAimBlinking();
 		}
@@ -800,7 +800,7 @@ public class PlayState : DNGameState
 				balk = this.bonusBalks[3];
                 break;
         }
-        GameObject go = (GameObject) Instantiate(balk.gameObject, layer);
+        GameObject go = Instantiate(balk.gameObject, layer);
         // Rotation is frozen so the bonus balk lands flat.
         go.GetComponent<Rigidbody2D>().freezeRotation = true;
         go.GetComponent<ShapeController>().SetColorScheme(Color.white);
@@ -1113,7 +1113,7 @@ public class PlayState : DNGameState
     {
 		try
 		{
-			VoodooSauce.OnGameFinished((float)score);
+			VoodooSauce.OnGameFinished(score);
 		}
 		catch (Exception e)
 		{
@@ -1295,7 +1295,7 @@ public class PlayState : DNGameState
             else
             {
 
-                GameObject particle = (GameObject)Instantiate(DNUtils.AnyOf(particles), layer);
+                GameObject particle = Instantiate(DNUtils.AnyOf(particles), layer);
                 // Particles are a slightly lighter shade of the colliding shape's colour.
                 particle.GetComponent<SpriteRenderer>().color = color + new Color(0.15f, 0.15f, 0.15f);
                 particle.GetComponent<OutOfBoundsDestructor>().SetCamera(gameCamera);
@@ -2010,11 +2010,11 @@ public class PlayState : DNGameState
 	private bool rock;
     private float rockValue;
 
-	private bool noTimeToAimToAim;
+	private bool noTimeToAim;
 
 	public void NoTimeToAim()
 	{
-		noTimeToAimToAim = true;
+		noTimeToAim = true;
 	}
 
 	private float aimTime;
@@ -2262,9 +2262,9 @@ public class PlayState : DNGameState
 
     public GameObject SpawnMoon()
     {
-        GameObject main_base = CreateResource("moon", layer);
-        main_base.transform.localPosition = new Vector3(Constants.MOON_X, Constants.MOON_Y, Constants.MOON_Z);
-        return main_base;
+        GameObject moon = CreateResource("moon", layer);
+        moon.transform.localPosition = new Vector3(Constants.MOON_X, Constants.MOON_Y, Constants.MOON_Z);
+        return moon;
     }
 
     public void ShowMoonUpgrade()
@@ -2279,17 +2279,17 @@ public class PlayState : DNGameState
 
     void ShowMoonUpgradeStep3()
     {
-        GameObject space_station = SpawnMoon();
-        BlinkSpawnedUpgrade(space_station);
+        GameObject moon = SpawnMoon();
+        BlinkSpawnedUpgrade(moon);
 
         AddGameObject(new DNTimer(OnShowNewUpgradeCompleted, 2.3f));
     }
 
     public GameObject SpawnSaturn()
     {
-        GameObject main_base = CreateResource("saturn", layer);
-        main_base.transform.localPosition = new Vector3(Constants.SATURN_X, Constants.SATURN_Y, 0.25f);
-        return main_base;
+        GameObject saturn = CreateResource("saturn", layer);
+        saturn.transform.localPosition = new Vector3(Constants.SATURN_X, Constants.SATURN_Y, 0.25f);
+        return saturn;
     }
 
     public void ShowSaturnUpgrade()
@@ -2304,8 +2304,8 @@ public class PlayState : DNGameState
 
     void ShowSaturnUpgradeStep3()
     {
-        GameObject space_station = SpawnSaturn();
-        BlinkSpawnedUpgrade(space_station);
+        GameObject saturn = SpawnSaturn();
+        BlinkSpawnedUpgrade(saturn);
 
         AddGameObject(new DNTimer(OnShowNewUpgradeCompleted, 2.3f));
     }

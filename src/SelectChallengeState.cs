@@ -272,7 +272,7 @@ public class SelectChallengeState : DNSwipableGameState
 	void OnChallengeTouch(int id)
 	{
 		ChallengeDescriptionState state = DNStateManager.GetInstance().PushState(States.CHALLENGE_DESCRIPTION_STATE) as ChallengeDescriptionState;
-		(state as ChallengeDescriptionState).SetData(id, false, challengeType);
+		state.SetData(id, false, challengeType);
 		
 		lastBallsY = balls.transform.localPosition.y;
 	}
@@ -280,7 +280,7 @@ public class SelectChallengeState : DNSwipableGameState
 	void OnDaylyChallengeTouch(int id)
 	{
 		ChallengeDescriptionState state = DNStateManager.GetInstance().PushState(States.CHALLENGE_DESCRIPTION_STATE) as ChallengeDescriptionState;
-		(state as ChallengeDescriptionState).SetData(id, true, ChallengeType.normal);
+		state.SetData(id, true, ChallengeType.normal);
 		
 		lastBallsY = balls.transform.localPosition.y;
 	}

@@ -229,7 +229,7 @@ public class SelectCharacterState : DNSwipableGameState
 			else
 			{
 				CharacterDescriptionState state = DNStateManager.GetInstance().PushState(States.CHARACTER_DESCRIPTION_STATE) as CharacterDescriptionState;
-				(state as CharacterDescriptionState).SetNumber(id);
+				state.SetNumber(id);
 			}
 		}
 		else

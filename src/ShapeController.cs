@@ -275,7 +275,7 @@ public class ShapeController : MonoBehaviour
 		SpriteRenderer oldPic = shapePic;
 
 		GameObject shapeCopy = new GameObject();
-		SpriteRenderer new_sprite = shapeCopy.AddComponent<SpriteRenderer>() as SpriteRenderer;
+		SpriteRenderer new_sprite = shapeCopy.AddComponent<SpriteRenderer>();
 		new_sprite.sprite = oldPic.sprite;
 		new_sprite.transform.SetParent(transform.parent);
 		new_sprite.transform.position = new Vector3(oldPic.transform.position.x, oldPic.transform.position.y, oldPic.transform.position.z-0.0001f);
@@ -339,9 +339,9 @@ public class ShapeController : MonoBehaviour
 
 		float velocity = previousVelocity.magnitude;
 		bool longAnim = velocity > 200f;
-		bool angedIn = Mathf.Abs(previousAngularVelocity) > 10f;
+		bool spinning = Mathf.Abs(previousAngularVelocity) > 10f;
 
-		if(longAnim || angedIn)
+		if(longAnim || spinning)
 		{
 			if(liveTime - lastSoundTime > 0.1f) // max once per 0.1 seconds
 			{

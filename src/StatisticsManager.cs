@@ -29,7 +29,7 @@ public class StatisticsManager
 	/// </summary>
 	public void Report(string event_name, int value)
 	{
-		GameAnalyticsSDK.Events.GA_Design.NewEvent(event_name, (float)value);
+		GameAnalyticsSDK.Events.GA_Design.NewEvent(event_name, value);
 	}
 
     public void Report(string event_name)

@@ -115,7 +115,7 @@ public class SelectCharacterState : DNSwipableGameState
 
 		Y+=iconsDistanceY;
 
-		dottedLine.transform.localPosition = new Vector3(0, Y - minSpeed + iconsDistanceY/2);
+		dottedLine.transform.localPosition = new Vector3(0, Y - 100 + iconsDistanceY/2);
 
 		int paidId = 0;
 

@@ -96,11 +96,8 @@ class Strings
 	public const string CHARACTER_CHALLENGE_HEIGHT = "CHARACTER_CHALLENGE_HEIGHT";
 	public const string CHARACTER_CHALLENGE_UPGRADES = "CHARACTER_CHALLENGE_UPGRADES";	
 	public const string NEW_DAILY_CHALLENGES_AVAILABLE_MESSAGE = "NEW_DAILY_CHALLENGES_AVAILABLE_MESSAGE";
-	/// <summary>
-	/// Two constants share this line. Adding or removing either one needs care not to drop the
-	/// other.
-	/// </summary>
-	public const string RATE_TEXT = "RATE_TEXT";	public const string RATE_YES = "RATE_YES";
+	public const string RATE_TEXT = "RATE_TEXT";
+	public const string RATE_YES = "RATE_YES";
 	public const string RATE_NO = "RATE_NO";
 	public const string RATE_LATER = "RATE_LATER";
 	/// <summary>
